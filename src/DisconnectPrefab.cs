@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component with no behaviour.
+/// </summary>
+public class DisconnectPrefab : MonoBehaviour {}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class SFloat  {
+
+	private float _Value;
+	private int offset = 0;
+
+	public SFloat (float value = 0)
+	{
+		this.Value = value;
+	}
+
+	public float Value {
+		get { return _Value + offset; }
+		set {
+			offset = Random.Range(-123456, 123456);
+			_Value = value - offset;
+		}
+	}
+
+	public override string ToString() {
+		return string.Format ("{0}", Value);
+	}
+}
