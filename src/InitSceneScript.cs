@@ -52,7 +52,7 @@ public class InitSceneScript : MonoBehaviour
                 async = SceneManager.LoadSceneAsync("Comics");
             }
         }
-        loadingWindow.OpenWindow();
+        loadingWindow.OpenWindow(0);
         loadingWindow.StartLoadingLevel(async);
     }
 }

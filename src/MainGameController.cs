@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.SceneManagement;
 using Dordevel;
-using Os;
 
 public class MainGameController : MonoBehaviour
 {

@@ -6,7 +6,7 @@ public static class QuaternionExtension
     /// Builds a fresh rotation of angle degrees about axis, ignoring the old rotation except on
     /// components where the axis is zero. The axis should be normalized.
     /// </summary>
-    public static Quaternion RotateAround(Quaternion old, float angle, Vector3 axis)
+    public static Quaternion RotateAround(this Quaternion old, float angle, Vector3 axis)
     {
         float angleInRad = angle * Mathf.Deg2Rad;
         float sinA = Mathf.Sin(angleInRad / 2);

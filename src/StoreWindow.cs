@@ -206,7 +206,7 @@ public class StoreWindow : BaseWindow
     {
         ActiveProcedureBuyMoney = true;
 
-        addMoneyPopupWindow.OpenWindow();
+        addMoneyPopupWindow.OpenWindow(0.5f);
         addMoneyPopupWindow.typeGoods = nowTypeGoods = typeGoods;
         // Stores the amount and shows it, e.g. 100 becomes "+100".
         addMoneyPopupWindow.Value = "+" + (nowMoney = countMoney);
@@ -225,7 +225,7 @@ public class StoreWindow : BaseWindow
         // Must be cleared before AddMoneyHandler, or the floating +N is suppressed.
         ActiveProcedureBuyMoney = false;
 
-        addMoneyPopupWindow.CloseWindow();
+        addMoneyPopupWindow.CloseWindow(0.5f);
         // Uses the amount and type saved by the last OpenTakeMoneyPopup.
         MainMenuController.current.topWindow.AddMoneyHandler(nowMoney, nowTypeGoods);
 
