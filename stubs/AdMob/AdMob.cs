@@ -1,0 +1,85 @@
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, pre-v8 API): no ad ever loads; each call logs one line.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition
+    {
+        Bottom
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize SmartBanner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        AdRequest()
+        {
+        }
+
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class BannerView
+    {
+        readonly string adUnitId;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            this.adUnitId = adUnitId;
+            Debug.Log("AdMob: BannerView " + adUnitId);
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Debug.Log("AdMob: BannerView.LoadAd " + adUnitId + " (never loads)");
+        }
+
+        public void Show()
+        {
+            Debug.Log("AdMob: BannerView.Show " + adUnitId);
+        }
+
+        public void Hide()
+        {
+            Debug.Log("AdMob: BannerView.Hide " + adUnitId);
+        }
+    }
+
+    public class InterstitialAd
+    {
+        readonly string adUnitId;
+
+        public InterstitialAd(string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+            Debug.Log("AdMob: InterstitialAd " + adUnitId);
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Debug.Log("AdMob: InterstitialAd.LoadAd " + adUnitId + " (never loads)");
+        }
+
+        public bool IsLoaded()
+        {
+            return false;
+        }
+
+        public void Show()
+        {
+            Debug.Log("AdMob: InterstitialAd.Show " + adUnitId);
+        }
+    }
+}
