@@ -51,6 +51,7 @@ public class Sounder : MonoBehaviour {
 
     private void Start() {
         Refresh();
+        Volume = PlayerData.soundVolume;
     }
 
     [ContextMenu("Refresh")]

@@ -16,7 +16,7 @@ namespace UnityEngine
             {
                 if (dataPath == null)
                 {
-                    dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), bundleIdentifier);
+                    dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), bundleIdentifier);
                 }
                 try
                 {

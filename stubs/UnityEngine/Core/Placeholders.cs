@@ -8,7 +8,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         // Placeholder objects nest at most this many levels below the component that needed them.
-        internal const int MaxDepth = 3;
+        internal const int MaxDepth = 4;
         const int MaxNesting = 8;
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 

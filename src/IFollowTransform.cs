@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// A script that follows a target transform.
+/// </summary>
+public interface IFollowTransform
+{
+    Transform SetTarget { set; }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The pulse a ConversionButton plays.
+/// </summary>
+public enum TypeConversionButton
+{
+    JellySin,
+    JellyCos,
+    BallSin,
+    BallCos
+}
