@@ -7,8 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Does the engine's part: Register() registers the build list, the scene builders and the car
-/// prefabs; Start() loads scene 0. Tests call Reset(path) (Engine.Reset plus the game's own
-/// statics), then Register() and Start(), and build or load scenes through the same builders.
+/// prefabs; Start() loads scene 0. Tests build or load scenes through the same builders.
 /// </summary>
 public static partial class GameHost
 {
@@ -30,34 +29,6 @@ public static partial class GameHost
     public static void Start()
     {
         SceneManager.LoadSceneAsync(0);
-    }
-
-    /// <summary>
-    /// A fresh world as a new process would start it: Engine.Reset(path), then every static field
-    /// of the game's own types back to its initial value (loaded data, PlayerData, singletons and
-    /// static events would otherwise outlive the reset). Tests call this, then Register().
-    /// </summary>
-    public static void Reset(string persistentDataPath)
-    {
-        Engine.Reset(persistentDataPath);
-        foreach (Type type in typeof(InitSceneScript).Assembly.GetTypes())
-        {
-            if (type.ContainsGenericParameters)
-            {
-                continue;
-            }
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!f.IsLiteral && !f.IsInitOnly)
-                {
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                }
-            }
-            if (type.TypeInitializer != null)
-            {
-                type.TypeInitializer.Invoke(null, null);
-            }
-        }
     }
 
     // ---------------------------------------------------------------- scenes
