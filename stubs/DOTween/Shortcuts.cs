@@ -178,18 +178,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () => from = target.alpha, t => target.alpha = ShortcutExtensions.Lerp(from, endValue, t), null);
         }
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            float from = 0;
-            return new Tweener(target, duration, () => from = target.color.a, t =>
-            {
-                Color c = target.color;
-                c.a = ShortcutExtensions.Lerp(from, endValue, t);
-                target.color = c;
-            }, null);
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             float from = 0;
             return new Tweener(target, duration, () => from = target.color.a, t =>
