@@ -77,6 +77,11 @@ public static partial class GameHost
     {
         var menu = Make("MainMenu").AddComponent<MainMenuController>();
         menu.settingsWindow = Window<SettingsWindow>("SettingsWindow", menu.transform);
+        // The music and sound buttons' icons: no script field names them, so no placeholder makes them.
+        foreach (bool music in new[] { true, false })
+        {
+            Set(Make(music ? "MusicButton" : "SoundButton", menu.settingsWindow.transform).AddComponent<ButtonSoundMusic>(), "isMusic", music);
+        }
         menu.chooseLevelWindow = Window<ChooseLevelWindow>("ChooseLevelWindow", menu.transform);
         menu.storeWindow = BuildStore(menu.transform);
         // Built here rather than left blank: its stat rows' price labels sit one level deeper than
@@ -157,7 +162,15 @@ public static partial class GameHost
         Set(game, "SpawnPoint", Make("SpawnPoint", game.transform).transform);
         var goal = Make("GoalBlock", game.transform);
         goal.transform.position = new Vector3(0, 0, 300);
+        // The block's wall: BlockScript passes its child colliders' hits on as SomebodyHitEvent.
+        Make("GoalWall", goal.transform).AddComponent<Collider>();
         Set(game, "goalBlock", goal.AddComponent<BlockScript>());
+        // A coin pickup on the way (its model and effects are blank placeholders).
+        var bonus = Make("Bonus", game.transform).AddComponent<BonusScript>();
+        bonus.transform.position = new Vector3(0, 0, 150);
+        Set(bonus, "Goods", TypeGoods.Money);
+        Set(bonus, "CountGoods", 10);
+        Make("RespawnZone", game.transform).AddComponent<RespawnZoneScript>();
 
         if (tutorial)
         {

@@ -55,6 +55,7 @@ public static partial class GameHost
         car.tag = MagicNumbers.TagCar;
         car.layer = LayerMask.NameToLayer("Car");
         car.AddComponent<Rigidbody>();
+        car.AddComponent<Collider>(); // the body, tagged Car like the root
         var controller = car.AddComponent<CarController>();
         var engine = car.AddComponent<EngineSound>();
 

@@ -215,6 +215,9 @@ public class Store : IStoreListener
 
     public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
     {
+        Sounder.Play2D(SoundFatal);
+        if (BuyProcedureEndEvent != null)
+            BuyProcedureEndEvent();
     }
 
 

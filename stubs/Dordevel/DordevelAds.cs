@@ -1,13 +1,16 @@
-// Stand-in for the publisher's Dordevel.DordevelAds SDK: never has an ad ready; events are printed.
+// Stand-in for the publisher's Dordevel.DordevelAds SDK: no ad is ready unless a test says so; events are printed.
 using UnityEngine;
 
 namespace Dordevel
 {
     public static class DordevelAds
     {
+        // Test hook: while true, an ad is ready.
+        public static bool ForceReady;
+
         public static bool isAdReady
         {
-            get { return false; }
+            get { return ForceReady; }
         }
 
         public static void ShowAd()
