@@ -34,6 +34,7 @@ public class StoreTests : MenuScreenTest
         Tap("StoreWindow.ChooseNewTypeGoods StoreTrigger[0]");
         Tap("GoodsItem[1].Buy");
         Assert.True(Logged("UnityPurchasing: purchase of coins_1000 not paid"));
+        Assert.True(Find<Sounder>().IsPlaying("BadBuySound"));
         Assert.Equal(0, PlayerData.GetNowMoney());
         Assert.False(Open(TakePopup));
         AssertNoExceptions();
