@@ -325,6 +325,7 @@ public class GameController : MonoBehaviour
         PlayerData.AddMoney(money, TypeGoods.Money);
         PlayerData.AddMoney(diamond, TypeGoods.Diamond);
         GameUIController.current.resultWindow.SetNewValueMoneyAndAnimateIt(money * 2, diamond * 2);
+        Analitics.MoneyX2(money, diamond);
     }
 
     public void ShowEveryPlay()

@@ -24,6 +24,7 @@ public class InitSceneScript : MonoBehaviour
     void Start()
     {
         AdData.Init();
+        Analitics.Init();
 
         AsyncOperation async = null;
         if (PlayerData.IsFirstPlay)

@@ -88,6 +88,7 @@ public class MainMenuController : MonoBehaviour
     private void Start()
     {
         AdData.LoadInterstitional();
+        AdData.LoadBanner();
         if (!PlayerData.WasStart)
         {
             OpenStart();

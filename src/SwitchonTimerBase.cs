@@ -38,17 +38,19 @@ public class Timer{
         if(check_time_setting != -1) {
             var removed = removeSec;
             var t = timer;
-            // Example with interval 10 and check_timer 3: removing 5 adds one entry and sets
-            // check_timer back to 10.
+            // Example with interval 10 and check_timer 3: removing 5 adds one entry and leaves 8 of
+            // the next interval.
             if(check_timer - removed <= 0) {
+                removed -= check_timer;
+                t -= check_timer;
                 while(true) {
-                    removed -= check_time_setting;
-                    t -= check_time_setting;
                     QueueComplite.Add(true);
-                    if(removed <= 0) {
-                        check_timer = check_time_setting;
+                    if(removed < check_time_setting) {
+                        check_timer = check_time_setting - removed;
                         break;
                     } else if(t <= 0) { check_timer = 0; break; }
+                    removed -= check_time_setting;
+                    t -= check_time_setting;
                 }
             } else {
                 check_timer -= removed;

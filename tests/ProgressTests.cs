@@ -53,12 +53,12 @@ public class ProgressTests : GameTest
         Assert.Equal("7/10", Manikins);
         Assert.Equal("04:55", Countdown);
 
-        Engine.Run(300);
+        Engine.Run(495);
         Assert.Equal("8/10", Manikins);
-        Assert.Equal("04:55", Countdown);
+        Assert.Equal("01:40", Countdown);
 
         Engine.Quit();
-        CloseFor(298);      // 295 s were left of the running interval
+        CloseFor(150);                                   // the running interval (100 s left) ends
         Fresh();
         ToMenu();
         Assert.Equal("9/10", Manikins);
@@ -181,6 +181,14 @@ public class ProgressTests : GameTest
         Assert.Equal(3, a.QueueComplite.Count);          // the one kept plus the two left
         Engine.Run(3);
         Assert.Equal(3, a.QueueComplite.Count);          // a finished timer is no longer counted down
+
+        TimerBase.AddTimer("B", new Timer(900, 300));
+        PlayerData.Save();
+        CloseFor(610);
+        Fresh();
+        Timer b = TimerBase.GetTimer("B");
+        Assert.Equal(2, b.QueueComplite.Count);          // two whole intervals, 10 s into the third
+        Assert.Equal(new[] { 4, 50 }, new[] { b.GetCurrentMinutes, b.GetCurrentSeconds });
     }
 
     [Fact]
@@ -207,8 +215,10 @@ public class ProgressTests : GameTest
         PlayerData.soundVolume = 0;
         PlayerData.musicVolume = 0.5f;
         PlayerData.WasStart = PlayerData.WillOpenShop = PlayerData.noManikinAdsShowed = true;
+        DateTime before = DateTime.Now;
         PlayerData.Save();
         DateTime saved = PlayerData.GetLastSaveTime;
+        Assert.InRange(saved, before, DateTime.Now);
 
         Fresh();
         Assert.Equal(new[] { 1234, 56, 6 }, new[] { PlayerData.GetNowMoney(), PlayerData.GetNowDiamond(), PlayerData.GetNowManikin() });

@@ -111,6 +111,7 @@ public class ResultTests : RaceTest
         Tap("MoreMoneyWindow.ShowRewardAd", 2);
         Assert.Equal(2 * coins, PlayerData.GetNowMoney());
         Assert.Equal(2 * diamonds, PlayerData.GetNowDiamond());
+        Assert.Contains("Amplitude: X2 Money {Get coins=" + coins + ", Get diamonds=" + diamonds + "}", Log);
         Assert.False(Ui.moreMoneyWindow.gameObject.activeSelf);
         Assert.Equal((2 * coins).ToString(), Texts(Field<MoneyVisual>(Ui.resultWindow, "money")).Single());
         AssertNoExceptions();

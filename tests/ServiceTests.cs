@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
 using Dordevel;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -14,39 +13,6 @@ public class ServiceTests : GameTest
 {
     const string FreeAd = "DordevelAds: ShowAd";
     const string Interstitial = "ADS SHOWED";
-
-    public ServiceTests()
-    {
-        RerunStaticInitializers();
-    }
-
-    /// <summary>
-    /// GameTest.ResetStatics zeroes the game's statics and then means to run their initializers
-    /// again, but on .NET 10 TypeInitializer.Invoke(null, null) does nothing: AdData's 40 s
-    /// cooldown would stay 0 and LocalNotification's class names null. This runs each one.
-    /// </summary>
-    static void RerunStaticInitializers()
-    {
-        foreach (Type type in typeof(InitSceneScript).Assembly.GetTypes())
-        {
-            ConstructorInfo init = type.TypeInitializer;
-            if (init == null || type.ContainsGenericParameters)
-            {
-                continue;
-            }
-            var run = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
-            ILGenerator il = run.GetILGenerator();
-            il.Emit(OpCodes.Call, init);
-            il.Emit(OpCodes.Ret);
-            run.Invoke(null, null);
-        }
-    }
-
-    void Restart()
-    {
-        Fresh();
-        RerunStaticInitializers();
-    }
 
     /// <summary>A later launch (intro seen) that has reached the main menu.</summary>
     void ToMenu()
@@ -83,19 +49,6 @@ public class ServiceTests : GameTest
         }
     }
 
-    static void WithFreeAdReady(Action action)
-    {
-        DordevelAds.ForceReady = true;
-        try
-        {
-            action();
-        }
-        finally
-        {
-            DordevelAds.ForceReady = false;
-        }
-    }
-
     int Count(string text) => Log.Count(l => l.Contains(text));
 
     /// <summary>Whole hours from the time to the first one that falls between 09:00 and 21:00.</summary>
@@ -129,7 +82,7 @@ public class ServiceTests : GameTest
         }
 
         int left = Log.Count;
-        Restart();
+        Fresh();
         Launch();
         Assert.Contains(Log.Skip(left), l => l.Contains("CallStatic CancelAll"));
         AssertNoExceptions();
@@ -138,23 +91,22 @@ public class ServiceTests : GameTest
     [Fact]
     public void AnInterstitialFollowsResultsAfterItsCooldownAndAFreeAdShowsInTheMenuWhenReady()
     {
-        WithFreeAdReady(() =>
-        {
-            ToMenu();
-            ToLevel0();
-            Results();                                   // about 15 s after the ads started
-            Assert.False(Logged(Interstitial));
-            Tap("GameUIController.Replay", 4);
-            Engine.Run(40);
-            Results();
-            Assert.Equal(1, Count(Interstitial));
+        DordevelAds.ForceReady = true;
+        ToMenu();
+        ToLevel0();
+        Results();                                   // about 15 s after the ads started
+        Assert.False(Logged(Interstitial));
+        Tap("GameUIController.Replay", 4);
+        Engine.Run(40);
+        Results();
+        Assert.Equal(1, Count(Interstitial));
 
-            Tap("GameUIController.LoadLevel 0", 6);      // the second race passed
-            Assert.Equal("Start", Scene);
-            Assert.False(Logged(FreeAd));
-            Tap("MainMenuController.OpenGarage", 2);
-            Assert.Equal(1, Count(FreeAd));
-        });
+        Tap("GameUIController.LoadLevel 0", 6);      // the second race passed
+        Assert.Equal("Start", Scene);
+        Assert.False(Logged(FreeAd));
+        Tap("MainMenuController.OpenGarage", 2);
+        Assert.Equal(1, Count(FreeAd));
+        Assert.True(Logged("AdMob: BannerView.LoadAd"));
         AssertNoExceptions();
     }
 
@@ -178,6 +130,7 @@ public class ServiceTests : GameTest
         Tap("LevelButon[1].LoadLevel");
         Tap("LevelButon[0].LoadLevel", 4);
         Engine.Quit();
+        Assert.Contains("Amplitude Initialized", Log);
         Assert.Contains("Amplitude: SessionStart {Index=1}", Log);
         Assert.Contains("Amplitude: Bought level {level=1}", Log);
         Assert.Contains("Amplitude: Start Level {Level=0, Car=0, Coins=500, Diamonds=0}", Log);
@@ -224,47 +177,43 @@ public class ServiceTests : GameTest
         ToMenu();
         Engine.Run(40);
         Tap("MainMenuController.OpenGarage", 2);         // nothing ready
-        WithFreeAdReady(() =>
-        {
-            PlayerData.AddPassRaces();
-            Tap("MainMenuController.OpenStore 0", 2);    // one race passed
-            Assert.False(Logged(FreeAd));
-            PlayerData.AddPassRaces();
-            Tap("MainMenuController.OpenGarage", 2);
-            Assert.Equal(1, Count(FreeAd));
-            Tap("MainMenuController.OpenStore 0", 2);    // the cooldown started again
-            Assert.Equal(1, Count(FreeAd));
-        });
+        DordevelAds.ForceReady = true;
+        PlayerData.AddPassRaces();
+        Tap("MainMenuController.OpenStore 0", 2);    // one race passed
+        Assert.False(Logged(FreeAd));
+        PlayerData.AddPassRaces();
+        Tap("MainMenuController.OpenGarage", 2);
+        Assert.Equal(1, Count(FreeAd));
+        Tap("MainMenuController.OpenStore 0", 2);    // the cooldown started again
+        Assert.Equal(1, Count(FreeAd));
     }
 
     [Fact]
     public void ARefusedReceiptLeavesTheAdsOnAndNoAdsStopsEveryAd()
     {
-        WithFreeAdReady(() =>
-        {
-            ToMenu();
-            UnityPurchasing.SimulatePaidPurchaseForTest("coins_1000");
-            Assert.False(PlayerData.NoAds);
-            Assert.Equal(0, PlayerData.GetNowMoney());
-            Assert.Single(Engine.FindAll(typeof(AdsTimer)));
+        DordevelAds.ForceReady = true;
+        ToMenu();
+        UnityPurchasing.SimulatePaidPurchaseForTest("coins_1000");
+        Assert.False(PlayerData.NoAds);
+        Assert.Equal(0, PlayerData.GetNowMoney());
+        Assert.Single(Engine.FindAll(typeof(AdsTimer)));
 
-            PlayerData.ActivateNoAds();                  // what a valid receipt does
-            AdData.StopAnyAds();
-            Engine.Run(45);
-            Assert.Empty(Engine.FindAll(typeof(AdsTimer)));
-            Tap("MainMenuController.OpenGarage", 2);
-            Assert.False(Logged(FreeAd));
+        PlayerData.ActivateNoAds();                  // what a valid receipt does
+        AdData.StopAnyAds();
+        Engine.Run(45);
+        Assert.Empty(Engine.FindAll(typeof(AdsTimer)));
+        Tap("MainMenuController.OpenGarage", 2);
+        Assert.False(Logged(FreeAd));
 
-            Engine.Quit();
-            Restart();
-            int left = Log.Count;
-            ToMenu();
-            ToLevel0();
-            Engine.Run(45);
-            Results();
-            Assert.Empty(Engine.FindAll(typeof(AdsTimer)));
-            Assert.DoesNotContain(Log.Skip(left), l => l.Contains("InterstitialAd") || l.Contains(Interstitial));
-        });
+        Engine.Quit();
+        Fresh();
+        int left = Log.Count;
+        ToMenu();
+        ToLevel0();
+        Engine.Run(45);
+        Results();
+        Assert.Empty(Engine.FindAll(typeof(AdsTimer)));
+        Assert.DoesNotContain(Log.Skip(left), l => l.Contains("InterstitialAd") || l.Contains(Interstitial));
         AssertNoExceptions();
     }
 }
