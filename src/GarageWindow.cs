@@ -345,7 +345,7 @@ public class GarageWindow : BaseWindow
             Sounder.Play2D(FineUpgrateCar);
             UpdateAllParams(carInfo, carData);
 
-            Analitics.BuyUpgradeCar(PlayerData.IdActiveCar, "Speed");
+            Analitics.BuyUpgradeCar(idShowedCar, "Speed");
         }
         else
         {
@@ -367,7 +367,7 @@ public class GarageWindow : BaseWindow
             UpdateAllParams(carInfo, carData);
 
             // The power upgrade is reported to analytics as "Nitro".
-            Analitics.BuyUpgradeCar(PlayerData.IdActiveCar, "Nitro");
+            Analitics.BuyUpgradeCar(idShowedCar, "Nitro");
         }
         else
         {
@@ -388,7 +388,7 @@ public class GarageWindow : BaseWindow
             carData.nowMobilityLevel += 1;
             UpdateAllParams(carInfo, carData);
 
-            Analitics.BuyUpgradeCar(PlayerData.IdActiveCar, "Mobility");
+            Analitics.BuyUpgradeCar(idShowedCar, "Mobility");
         }
         else
         {

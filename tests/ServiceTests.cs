@@ -125,15 +125,21 @@ public class ServiceTests : GameTest
     public void TapsSendTheirAnalyticsEventsWithTheirProperties()
     {
         ToMenu();
-        PlayerData.AddMoney(2000, TypeGoods.Money);
+        PlayerData.AddMoney(2200, TypeGoods.Money);
+        PlayerData.BuyCar(1);
+        Tap("MainMenuController.OpenGarage", 1.5f);
+        Tap("GarageWindow.NextCar", 1.5f);
+        Tap("ParamGarageVisual[0].PressBuyNextLevel");
+        Tap("MainMenuController.BackPress", 1.5f);
         Tap("DownWindow.TryStartPlay", 2);
         Tap("LevelButon[1].LoadLevel");
         Tap("LevelButon[0].LoadLevel", 4);
         Engine.Quit();
         Assert.Contains("Amplitude Initialized", Log);
         Assert.Contains("Amplitude: SessionStart {Index=1}", Log);
+        Assert.Contains("Amplitude: Upgrade car {Car=1, Parametr=Speed}", Log);
         Assert.Contains("Amplitude: Bought level {level=1}", Log);
-        Assert.Contains("Amplitude: Start Level {Level=0, Car=0, Coins=500, Diamonds=0}", Log);
+        Assert.Contains("Amplitude: Start Level {Level=0, Car=1, Coins=500, Diamonds=0}", Log);
         Assert.Contains(Log, l => l.StartsWith("Amplitude: SessionEnd {Index=1, Time="));
         AssertNoExceptions();
     }
