@@ -12,34 +12,12 @@ public abstract class MenuScreenTest : GameTest
 {
     protected MainMenuController Menu => MainMenuController.current;
 
-    /// <summary>Past the first play; the caller may set PlayerData, then calls ToMenu.</summary>
-    protected void PastFirstPlay()
-    {
-        Launch();
-        Engine.Quit();
-        Fresh();
-        PlayerData.IntroCome = true;
-    }
-
     /// <summary>Launches into Start: the start screen, or (skipStart) straight to the main menu.</summary>
     protected void ToMenu(bool skipStart = true, float seconds = 2f)
     {
         PlayerData.WasStart = skipStart;
         Launch(seconds);
         Assert.Equal("Start", Scene);
-    }
-
-    protected static T Get<T>(object target, string field)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
     }
 
     protected static bool Open(Component window) => window.gameObject.activeSelf;
@@ -92,10 +70,10 @@ public class MenuTests : MenuScreenTest
         Tap("MainMenuController.OpenMainMenu", 1.5f);
         Assert.False(Open(Menu.startWindow));
         Assert.True(Open(Menu.topWindow) && Open(Menu.leftWindow) && Open(Menu.downWindow));
-        Assert.Equal("250", Get<Text>(Get<MoneyVisual>(Menu.topWindow, "bMoney"), "textValue").text);
-        Assert.Equal("7", Get<Text>(Get<MoneyVisual>(Menu.topWindow, "bDiamond"), "textValue").text);
-        Assert.Equal("8/10", Get<Text>(Menu.downWindow, "Trying").text);
-        Assert.Matches(@"^0\d:\d\d$", Get<Text>(Menu.downWindow, "timerText").text);
+        Assert.Equal("250", Field<Text>(Field<MoneyVisual>(Menu.topWindow, "bMoney"), "textValue").text);
+        Assert.Equal("7", Field<Text>(Field<MoneyVisual>(Menu.topWindow, "bDiamond"), "textValue").text);
+        Assert.Equal("8/10", Field<Text>(Menu.downWindow, "Trying").text);
+        Assert.Matches(@"^0\d:\d\d$", Field<Text>(Menu.downWindow, "timerText").text);
         Assert.False(Open(Menu.rateUsWindow));
         AssertNoExceptions();
     }
@@ -110,7 +88,7 @@ public class MenuTests : MenuScreenTest
         Assert.True(Open(Menu.garageWindow));
         Tap("ParamGarageVisual[0].PressBuyNextLevel");
         Assert.Equal(1, PlayerData.GetBoughtCar(0).nowSpeedLevel);
-        Assert.Equal("2", Get<Text>(Find<ParamGarageVisual>(0), "textLevel").text);
+        Assert.Equal("2", Field<Text>(Find<ParamGarageVisual>(0), "textLevel").text);
         Tap("GarageWindow.NextSkinCar", 1.5f);
         Tap("GarageWindow.TryBuySkin", 1.5f);
         Assert.Equal(1, PlayerData.GetBoughtCar(0).idActiveSkin);
@@ -137,14 +115,14 @@ public class MenuTests : MenuScreenTest
         Tap("DownWindow.TryStartPlay", 1.5f);
         Assert.True(Open(Menu.chooseLevelWindow));
         LevelButon owned = Find<LevelButon>(0), locked = Find<LevelButon>(2);
-        Assert.Equal("1234", Get<Text>(owned, "TextScore").text);
-        Assert.False(Get<GameObject>(owned, "LockImage").activeSelf);
-        Assert.True(Get<GameObject>(locked, "LockImage").activeSelf);
-        Assert.Equal("30", Get<Text>(Get<MoneyVisual>(locked, "bBuy"), "textValue").text);
+        Assert.Equal("1234", Field<Text>(owned, "TextScore").text);
+        Assert.False(Field<GameObject>(owned, "LockImage").activeSelf);
+        Assert.True(Field<GameObject>(locked, "LockImage").activeSelf);
+        Assert.Equal("30", Field<Text>(Field<MoneyVisual>(locked, "bBuy"), "textValue").text);
         Tap("LevelButon[2].LoadLevel");
         Assert.NotNull(PlayerData.GetBoughtLevel(2));
         Assert.Equal(0, PlayerData.GetNowDiamond());
-        Assert.False(Get<GameObject>(locked, "LockImage").activeSelf);
+        Assert.False(Field<GameObject>(locked, "LockImage").activeSelf);
         Tap("LevelButon[0].LoadLevel", 0.6f);
         Assert.True(Open(Menu.loadingWindow));
         Assert.Equal("Start", Scene);
@@ -161,15 +139,15 @@ public class MenuTests : MenuScreenTest
         ToMenu();
         Tap("MainMenuController.OpenSettings", 1.5f);
         ButtonSoundMusic musicIcon = Find<ButtonSoundMusic>(0), soundIcon = Find<ButtonSoundMusic>(1);
-        Sprite on = Get<Sprite>(musicIcon, "On");
-        Assert.Same(on, Get<Image>(musicIcon, "ico").sprite);
+        Sprite on = Field<Sprite>(musicIcon, "On");
+        Assert.Same(on, Field<Image>(musicIcon, "ico").sprite);
         Tap("SettingsWindow.PressMusic");
         Tap("SettingsWindow.PressSound");
         Tap("ButtonSoundMusic[0].Change");
         Tap("ButtonSoundMusic[1].Change");
-        Assert.Same(Get<Sprite>(musicIcon, "Off"), Get<Image>(musicIcon, "ico").sprite);
-        Assert.Same(Get<Sprite>(soundIcon, "Off"), Get<Image>(soundIcon, "ico").sprite);
-        Assert.Equal(0f, Get<AudioSource>(Find<MainMusic>(), "source").volume);
+        Assert.Same(Field<Sprite>(musicIcon, "Off"), Field<Image>(musicIcon, "ico").sprite);
+        Assert.Same(Field<Sprite>(soundIcon, "Off"), Field<Image>(soundIcon, "ico").sprite);
+        Assert.Equal(0f, Field<AudioSource>(Find<MainMusic>(), "source").volume);
         Assert.Equal(0f, AudioListener.volume);
         AudioSource[] sources = Find<Sounder>().GetComponentsInChildren<AudioSource>();
         Assert.NotEmpty(sources);

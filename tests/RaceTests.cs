@@ -14,10 +14,7 @@ public abstract class RaceTest : GameTest
     /// <summary>A later launch (not the first play, intro seen) to the menu, then the level loaded as the level list does.</summary>
     protected void StartLevel(int speedLevel = 0)
     {
-        Launch();
-        Engine.Quit();
-        Fresh();
-        PlayerData.IntroCome = true;
+        PastFirstPlay();
         Launch();
         Assert.Equal("Start", Scene);
         PlayerData.GetBoughtCar(0).nowSpeedLevel = speedLevel;
@@ -29,19 +26,6 @@ public abstract class RaceTest : GameTest
     protected static void Send(Component target, string message, object arg)
     {
         target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new[] { arg });
-    }
-
-    protected static T Field<T>(object target, string name)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        throw new System.MissingFieldException(name);
     }
 
     protected static string[] Texts(Component root) => root.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();

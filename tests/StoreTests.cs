@@ -9,9 +9,9 @@ public class StoreTests : MenuScreenTest
 {
     static GoodsItem[] Shown() => Engine.FindAll(typeof(GoodsItem)).Cast<GoodsItem>().ToArray();
 
-    NoMoneyPopupWindow TakePopup => Get<NoMoneyPopupWindow>(Menu.storeWindow, "addMoneyPopupWindow");
+    NoMoneyPopupWindow TakePopup => Field<NoMoneyPopupWindow>(Menu.storeWindow, "addMoneyPopupWindow");
 
-    static string Amount(Component owner, string field) => Get<Text>(Get<MoneyVisual>(owner, field), "textValue").text;
+    static string Amount(Component owner, string field) => Field<Text>(Field<MoneyVisual>(owner, field), "textValue").text;
 
     [Fact]
     public void TabsFilterTheGoodsFreeVideoCreditsThroughThePopupAndPaidGoodsAreNotPaid()
@@ -53,7 +53,7 @@ public class StoreTests : MenuScreenTest
         Assert.Equal("+3", Amount(TakePopup, "moneyVisualType"));
         Assert.True(Logged("Amplitude: Video manikin"));
         Tap("StoreWindow.TakeGoods");
-        GameObject freeManikins = Get<GameObject>(Menu.storeWindow, "manikinFreeGood");
+        GameObject freeManikins = Field<GameObject>(Menu.storeWindow, "manikinFreeGood");
         Tap("StoreWindow.ChooseNewTypeGoods StoreTrigger[2]");
         Assert.False(freeManikins.activeSelf);
         PlayerData.RemoveMoney(5, TypeGoods.Manikin);
@@ -92,7 +92,7 @@ public class StoreTests : MenuScreenTest
         ToMenu();
         Advertisement.ForceNotReady = true;
         Tap("MainMenuController.OpenStore 0", 1.5f);
-        Assert.True(Get<GameObject>(Find<GoodsItem>(0), "ButtonBuyVideoUnvailable").activeSelf);
+        Assert.True(Field<GameObject>(Find<GoodsItem>(0), "ButtonBuyVideoUnvailable").activeSelf);
         Tap("GoodsItem[0].Buy", 1.5f);
         Assert.True(Open(Menu.noRewardPopupWindow));
         Assert.Equal(0, PlayerData.GetNowMoney());
