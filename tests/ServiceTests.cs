@@ -12,7 +12,7 @@ using Xunit;
 public class ServiceTests : GameTest
 {
     const string FreeAd = "DordevelAds: ShowAd";
-    const string Interstitial = "ADS SHOWED";
+    const string Interstitial = "AdMob: InterstitialAd.Show";
 
     /// <summary>A later launch (intro seen) that has reached the main menu.</summary>
     void ToMenu()
@@ -91,8 +91,8 @@ public class ServiceTests : GameTest
     [Fact]
     public void AnInterstitialFollowsResultsAfterItsCooldownAndAFreeAdShowsInTheMenuWhenReady()
     {
-        DordevelAds.ForceReady = true;
         ToMenu();
+        Assert.True(Logged("AdMob: BannerView.Show"));
         ToLevel0();
         Results();                                   // about 15 s after the ads started
         Assert.False(Logged(Interstitial));
@@ -106,7 +106,6 @@ public class ServiceTests : GameTest
         Assert.False(Logged(FreeAd));
         Tap("MainMenuController.OpenGarage", 2);
         Assert.Equal(1, Count(FreeAd));
-        Assert.True(Logged("AdMob: BannerView.LoadAd"));
         AssertNoExceptions();
     }
 
@@ -182,8 +181,9 @@ public class ServiceTests : GameTest
     {
         ToMenu();
         Engine.Run(40);
+        DordevelAds.ForceNotReady = true;
         Tap("MainMenuController.OpenGarage", 2);         // nothing ready
-        DordevelAds.ForceReady = true;
+        DordevelAds.ForceNotReady = false;
         PlayerData.AddPassRaces();
         Tap("MainMenuController.OpenStore 0", 2);    // one race passed
         Assert.False(Logged(FreeAd));
@@ -197,7 +197,6 @@ public class ServiceTests : GameTest
     [Fact]
     public void ARefusedReceiptLeavesTheAdsOnAndNoAdsStopsEveryAd()
     {
-        DordevelAds.ForceReady = true;
         ToMenu();
         UnityPurchasing.SimulatePaidPurchaseForTest("coins_1000");
         Assert.False(PlayerData.NoAds);
@@ -219,7 +218,7 @@ public class ServiceTests : GameTest
         Engine.Run(45);
         Results();
         Assert.Empty(Engine.FindAll(typeof(AdsTimer)));
-        Assert.DoesNotContain(Log.Skip(left), l => l.Contains("InterstitialAd") || l.Contains(Interstitial));
+        Assert.DoesNotContain(Log.Skip(left), l => l.Contains("InterstitialAd") || l.Contains("ADS SHOWED"));
         AssertNoExceptions();
     }
 }

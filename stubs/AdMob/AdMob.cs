@@ -1,5 +1,6 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, pre-v8 API): no ad ever loads; each call logs one line.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, pre-v8 API): every ad loads (a banner reports it on the next frame); each call logs one line.
 using System;
+using DG.Tweening;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -43,7 +44,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Debug.Log("AdMob: BannerView.LoadAd " + adUnitId + " (never loads)");
+            Debug.Log("AdMob: BannerView.LoadAd " + adUnitId);
+            DOVirtual.DelayedCall(0, () =>
+            {
+                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            });
         }
 
         public void Show()
@@ -60,6 +65,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string adUnitId;
+        bool loaded;
 
         public InterstitialAd(string adUnitId)
         {
@@ -69,16 +75,18 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Debug.Log("AdMob: InterstitialAd.LoadAd " + adUnitId + " (never loads)");
+            Debug.Log("AdMob: InterstitialAd.LoadAd " + adUnitId);
+            loaded = true;
         }
 
         public bool IsLoaded()
         {
-            return false;
+            return loaded;
         }
 
         public void Show()
         {
+            loaded = false;
             Debug.Log("AdMob: InterstitialAd.Show " + adUnitId);
         }
     }

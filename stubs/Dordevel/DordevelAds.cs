@@ -1,16 +1,16 @@
-// Stand-in for the publisher's Dordevel.DordevelAds SDK: no ad is ready unless a test says so; events are printed.
+// Stand-in for the publisher's Dordevel.DordevelAds SDK: an ad is always ready unless a test says otherwise; events are printed.
 using UnityEngine;
 
 namespace Dordevel
 {
     public static class DordevelAds
     {
-        // Test hook: while true, an ad is ready.
-        public static bool ForceReady;
+        // Test hook: while true, no ad is ready.
+        public static bool ForceNotReady;
 
         public static bool isAdReady
         {
-            get { return ForceReady; }
+            get { return !ForceNotReady; }
         }
 
         public static void ShowAd()
