@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public static class Program
 {
@@ -93,7 +94,7 @@ public static class Taps
         foreach (MethodInfo m in methods.OrderBy(m => m.GetParameters().Length == args.Count ? 0 : 1))
         {
             ParameterInfo[] ps = m.GetParameters();
-            int required = ps.Count(p => !p.IsOptional);
+            int required = ps.Count(p => !p.IsOptional && p.ParameterType != typeof(PointerEventData));
             if (args.Count < required || args.Count > ps.Length)
             {
                 continue;
@@ -104,7 +105,7 @@ public static class Taps
             {
                 if (i >= args.Count)
                 {
-                    converted[i] = ps[i].DefaultValue;
+                    converted[i] = ps[i].ParameterType == typeof(PointerEventData) ? new PointerEventData() : ps[i].DefaultValue;
                     continue;
                 }
                 ok = Convert(args[i], ps[i].ParameterType, out converted[i], out error);
@@ -260,6 +261,17 @@ public static class Taps
             else if (type.IsEnum)
             {
                 value = Enum.Parse(type, text, true);
+            }
+            else if (type == typeof(PointerEventData))
+            {
+                // "x,y" (the pointer's position) or "x,y,dx,dy" (position and delta).
+                float[] n = text.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                if (n.Length != 2 && n.Length != 4)
+                {
+                    error = "Cannot convert " + text + " to " + type.Name;
+                    return false;
+                }
+                value = new PointerEventData { position = new Vector2(n[0], n[1]), delta = n.Length == 4 ? new Vector2(n[2], n[3]) : Vector2.zero };
             }
             else if (typeof(Component).IsAssignableFrom(type) || type.IsInterface)
             {

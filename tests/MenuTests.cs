@@ -1,6 +1,5 @@
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -39,9 +38,9 @@ public class MenuTests : MenuScreenTest
         Assert.Equal(0f, comics.Pages[1].localPosition.x, 1);
         Tap("Comics.Prev");
         Assert.Equal(0f, comics.Pages[0].localPosition.x, 1);
-        comics.OnBeginDrag(new PointerEventData() { position = new Vector2(600, 300) });
-        comics.OnEndDrag(new PointerEventData() { position = new Vector2(300, 300) });
-        Engine.Run(1);
+        Tap("Comics.OnBeginDrag 600,300", 0);
+        Tap("Comics.OnDrag 450,300,-150,0", 0);
+        Tap("Comics.OnEndDrag 300,300");
         Assert.Equal(0f, comics.Pages[1].localPosition.x, 1);
         Assert.False(PlayerData.IntroCome);
         Tap("Comics.Next");
@@ -89,7 +88,8 @@ public class MenuTests : MenuScreenTest
         Tap("ParamGarageVisual[0].PressBuyNextLevel");
         Assert.Equal(1, PlayerData.GetBoughtCar(0).nowSpeedLevel);
         Assert.Equal("2", Field<Text>(Find<ParamGarageVisual>(0), "textLevel").text);
-        Tap("GarageWindow.NextSkinCar", 1.5f);
+        Tap("bShowSkins.bPress");
+        Tap("bColorPreview[1].OnPointerClick", 1.5f);
         Tap("GarageWindow.TryBuySkin", 1.5f);
         Assert.Equal(1, PlayerData.GetBoughtCar(0).idActiveSkin);
         Tap("GarageWindow.NextCar", 1.5f);

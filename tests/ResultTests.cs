@@ -124,9 +124,7 @@ public class ResultTests : RaceTest
         Crash(6);
         Engine.Run(6);
         Tap("ResultWindow.SkipResults");
-        var photo = Find<PhotoScript>();
-        photo.OnPointerClick(null);
-        Engine.Run(1);
+        Tap("PhotoScript.OnPointerClick");
         Assert.True(Logged("Amplitude: PhotoShare Tap {Level=0}"));
         Tap("PhotoScript.Share", 0.5f);
         Assert.True(File.Exists(Path.Combine(DataPath, "SPScreenshot.jpg")));
