@@ -57,10 +57,11 @@ public static class AdData
     static AdRequest requestFS;
     public static void LoadInterstitional()
     {
-        // Only one interstitial is held at a time. ShowAdPaid clears the field after showing, so
-        // the next call here loads a fresh one.
-        if (!PlayerData.NoAds && InterstitialAd == null)
+        // Only one interstitial is held at a time. ShowAdPaid clears the field after showing, and
+        // one that failed to load is destroyed here, so the next call loads a fresh one.
+        if (!PlayerData.NoAds && (InterstitialAd == null || !InterstitialAd.IsLoaded()))
         {
+            if (InterstitialAd != null) InterstitialAd.Destroy();
             InterstitialAd = new InterstitialAd(ADMOB_INTERSTITIAL_ID);
             requestFS = new AdRequest.Builder().Build();
             InterstitialAd.LoadAd(requestFS);
@@ -82,7 +83,7 @@ public static class AdData
             BannerView.LoadAd(requestBanner);
 
             // The banner is shown only once it has loaded. StopAnyAds detaches this handler before
-            // dropping the banner.
+            // destroying the banner.
             BannerView.OnAdLoaded += AutoLoadBanner;
         }
     }
@@ -105,6 +106,8 @@ public static class AdData
             Debug.Log("ADS SHOWED");
             if (InterstitialAd != null && InterstitialAd.IsLoaded())
             {
+                // The shown ad is released once the player closes it.
+                InterstitialAd.OnAdClosed += (sender, args) => ((InterstitialAd)sender).Destroy();
                 InterstitialAd.Show();
                 InterstitialAd = null;
                 AdsTimer.timer = 0;
@@ -165,6 +168,7 @@ public static class AdData
         {
             BannerView.OnAdLoaded -= AutoLoadBanner;
             BannerView.Hide();
+            BannerView.Destroy();
             BannerView = null;
         }
         // Removing the timer object stops both counters from growing. They keep their last values.

@@ -110,6 +110,20 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
+    public void AnInterstitialThatFailedToLoadIsLoadedAgainAtTheNextMenu()
+    {
+        GoogleMobileAds.Api.InterstitialAd.ForceLoadFail = true;
+        ToMenu();
+        GoogleMobileAds.Api.InterstitialAd.ForceLoadFail = false;
+        ToLevel0();
+        Tap("GameUIController.LoadLevel 0", 6);
+        ToLevel0();
+        Engine.Run(40);
+        Results();
+        Assert.Equal(1, Count(Interstitial));
+    }
+
+    [Fact]
     public void TheSystemLanguagePicksTheTranslationOfTheRaceHud()
     {
         WithLanguage("ru-RU", () => Launch(4));

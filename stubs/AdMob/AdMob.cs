@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, pre-v8 API): every ad loads (a banner reports it on the next frame); each call logs one line.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, pre-v8 API): every ad loads (a banner reports it on the next frame) unless a test makes interstitials fail; a shown interstitial is closed at once; each call logs one line.
 using System;
 using DG.Tweening;
 using UnityEngine;
@@ -60,12 +60,22 @@ namespace GoogleMobileAds.Api
         {
             Debug.Log("AdMob: BannerView.Hide " + adUnitId);
         }
+
+        public void Destroy()
+        {
+            Debug.Log("AdMob: BannerView.Destroy " + adUnitId);
+        }
     }
 
     public class InterstitialAd
     {
+        // Test hook: while true, an interstitial fails to load (no network or no fill).
+        public static bool ForceLoadFail;
+
         readonly string adUnitId;
         bool loaded;
+
+        public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -75,8 +85,8 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Debug.Log("AdMob: InterstitialAd.LoadAd " + adUnitId);
-            loaded = true;
+            Debug.Log("AdMob: InterstitialAd.LoadAd " + adUnitId + (ForceLoadFail ? " failed" : ""));
+            loaded = !ForceLoadFail;
         }
 
         public bool IsLoaded()
@@ -88,6 +98,12 @@ namespace GoogleMobileAds.Api
         {
             loaded = false;
             Debug.Log("AdMob: InterstitialAd.Show " + adUnitId);
+            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
+            Debug.Log("AdMob: InterstitialAd.Destroy " + adUnitId);
         }
     }
 }
