@@ -416,8 +416,8 @@ public class GarageWindow : BaseWindow
     }
 
     /// <summary>
-    /// Snapping to 400 first restarts the slide off-screen even if a close tween was cut short.
-    /// Speed runs 0–0.15 s; power and mobility are delayed and run together 0.15–0.3 s.
+    /// A close still running is killed and the panels snap to 400, so the slide always starts
+    /// off-screen. Speed runs 0–0.15 s; power and mobility are delayed and run together 0.15–0.3 s.
     /// </summary>
     private void ShowAllParams()
     {
@@ -425,6 +425,7 @@ public class GarageWindow : BaseWindow
         paramPower.rectTranform.anchoredPosition = new Vector2(400, paramPower.rectTranform.anchoredPosition.y);
         paramMobility.rectTranform.anchoredPosition = new Vector2(400, paramMobility.rectTranform.anchoredPosition.y);
 
+        animOpenClose.Kill();
         animOpenClose = DOTween.Sequence().SetUpdate(true);
 
         animOpenClose
@@ -553,6 +554,7 @@ public class GarageWindow : BaseWindow
     /// </summary>
     private void CloseAllParams()
     {
+        animOpenClose.Kill();
         animOpenClose = DOTween.Sequence().SetUpdate(true);
         animOpenClose
             .Append(CloseParam(0.3f, paramMobility.rectTranform).SetEase(Ease.Linear))

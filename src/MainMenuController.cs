@@ -255,8 +255,8 @@ public class MainMenuController : MonoBehaviour
     {
         garageWindow.SetCameraFreeze();
 
-        // With this null, CloseGarage and OpenGarage skip the camera move and the ad, so the look
-        // target stays lowered.
+        // With this null, CloseGarage skips lifting the look target and OpenGarage the ad; the
+        // garage is still on show, so OpenGarage doesn't lower it again.
         LastOpenWindowMethod = null;
 
         CloseLastOpenedWindow(OpenGarage);
@@ -275,15 +275,17 @@ public class MainMenuController : MonoBehaviour
     {
 
 
-        // This is null after ReopenGarage or a BackPress close, and then both the ad and the
-        // lowering are skipped.
+        // This is null after ReopenGarage or a BackPress close, and then the ad is skipped.
         if (LastOpenWindowMethod != null)
         {
             AdData.ShowAdFree();
             Debug.Log("show");
+        }
 
-            // Starts after the previous window's 0.5 s close. CloseGarage lifts the target back to
-            // 0.
+        // Lowered unless the garage is still on show (ReopenGarage), so also on Back to it. Starts
+        // after the previous window's 0.5 s close. CloseGarage lifts the target back to 0.
+        if (!garageWindow.gameObject.activeSelf)
+        {
             DOVirtual.Float(0, -2.66f, 0.5f, value =>
             {
                 pointLookCamera.localPosition = new Vector3(0, value, 0);

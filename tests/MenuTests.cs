@@ -199,6 +199,7 @@ public class MenuTests : MenuScreenTest
         Tap("MainMenuController.BackPress", 1.5f);
         Assert.True(Open(Menu.garageWindow));
         Assert.False(Open(Menu.storeWindow));
+        Assert.Equal(-2.66f, Field<Transform>(Menu, "pointLookCamera").localPosition.y);   // lowered again
         Tap("MainMenuController.BackPress", 1.5f);
         Assert.False(Open(Menu.garageWindow));
         Assert.True(Open(Menu.downWindow));
