@@ -60,6 +60,11 @@ public class GoodsItem : MonoBehaviour {
             descriptions.text = Store.GetProductLocalizedDescriptionByID(Key);
             price.text = Store.GetProductLocalizedPriceByID(Key);
         }
+        else
+        {
+            // A free item costs a video; its text also lets Buy through.
+            price.text = Translator.Translate("FREE");
+        }
     }
 
     public void OnEnable()

@@ -104,4 +104,15 @@ public class StoreTests : MenuScreenTest
         Assert.Equal(100, PlayerData.GetNowMoney());
         AssertNoExceptions();
     }
+
+    [Fact]
+    public void AFreeGoodSetUpFromItsStoreItemCanBeBought()
+    {
+        PastFirstPlay();
+        ToMenu();
+        Tap("MainMenuController.OpenStore 0", 1.5f);
+        Find<GoodsItem>(0).SetAsExample(StoreItems.Get("free_coins"));
+        Tap("GoodsItem[0].Buy");
+        Assert.Equal(100, PlayerData.GetNowMoney());
+    }
 }
