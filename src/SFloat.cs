@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SFloat  {
 
-	private float _Value;
+	private double _Value;
 	private int offset = 0;
 
 	public SFloat (float value = 0)
@@ -11,10 +11,10 @@ public class SFloat  {
 	}
 
 	public float Value {
-		get { return _Value + offset; }
+		get { return (float)(_Value + offset); }
 		set {
 			offset = Random.Range(-123456, 123456);
-			_Value = value - offset;
+			_Value = (double)value - offset;
 		}
 	}
 

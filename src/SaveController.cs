@@ -26,7 +26,7 @@ public class SaveController
     {
          get {
             if(!SPlayerPrefs.HasKey("ShowedTutorial")){return false;}
-            else return true ;}
+            else return GetBool("ShowedTutorial", false) ;}
          set {SPlayerPrefs.SetBool("ShowedTutorial", value);}
     }
 

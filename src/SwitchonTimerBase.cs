@@ -77,9 +77,9 @@ public class Timer{
     void CalculateCurrentMinutsAndSeconds() {
         var t = IsCheckTime() ? GetCheckTimer() : GetTimer();
 
-        minutes = Mathf.FloorToInt(t / 60);
-        // Seconds round up, so 59.2 left shows as 0 min 60 s and 0.4 left shows as 1 s.
-        seconds = Mathf.CeilToInt(t - minutes * 60);
+        // Rounds up to whole seconds first, so 59.2 left shows as 1 min 0 s and 0.4 left as 1 s.
+        minutes = Mathf.CeilToInt(t) / 60;
+        seconds = Mathf.CeilToInt(t) - minutes * 60;
     }
 
 

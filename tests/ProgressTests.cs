@@ -192,6 +192,15 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
+    public void AnObscuredFloatGivesBackTheValueStored()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            Assert.Equal(0.1f, new SFloat(0.1f).Value);
+        }
+    }
+
+    [Fact]
     public void EverySavedFieldSurvivesARestartAndAnUnreadableSaveStartsANewGame()
     {
         Assert.True(PlayerData.IsFirstPlay);
