@@ -40,10 +40,11 @@ public class ChooseLevelWindow : BaseWindow
 	public override bool OpenWindow (float sec)
 	{
 		if(base.OpenWindow(sec)){
-			// Snap off-screen first so the slide always starts from 600, even if a close was still
-			// running.
+			// A close still running is killed and the panel snaps off-screen, so the slide always
+			// starts from 600.
 			panelLevels.offsetMin = panelLevels.offsetMax = new Vector2(600f, 0f);
 
+			animOpenClose.Kill ();
 			animOpenClose = DOTween.Sequence ();
 			animOpenClose.SetUpdate (true);
 			animOpenClose.Append (DOVirtual.Float(600f, 0f, 0.4f, (value) => {

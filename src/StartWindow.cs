@@ -17,6 +17,8 @@ public class StartWindow : BaseWindow
     {
         if(base.CloseWindow(sec))
         {
+            // An open animation still running is stopped so it can't fight the close.
+            animOpenClose.Kill();
             animOpenClose = DOTween.Sequence();
             // Unscaled time, so the animation still plays while Time.timeScale is 0.
             animOpenClose.SetUpdate(true);

@@ -17,7 +17,7 @@ public class bShowSkins : MonoBehaviour {
         opened = !opened;
         if (tweenOpenClose != null) tweenOpenClose.Kill();
         if(ShowSkinsEvent!=null) ShowSkinsEvent(opened);
-        DOTween.To(RotateZ, nowAngle, opened ? 0 : -45, 0.5f);
+        tweenOpenClose = DOTween.To(RotateZ, nowAngle, opened ? 0 : -45, 0.5f);
         ico.DOFade(opened ? 0 : 1, 0.5f);
     }
     DG.Tweening.Tweener tweenOpenClose;
@@ -33,6 +33,7 @@ public class bShowSkins : MonoBehaviour {
     public void SetDefault()
     {
         opened = false;
+        if (tweenOpenClose != null) tweenOpenClose.Kill();
         nowAngle = -45;
         // A zero-length tween applies the closed state at once.
         DOTween.To(RotateZ, nowAngle, opened ? 0 : -45,0);
