@@ -82,7 +82,7 @@ public class PhotoScript:MonoBehaviour,IPointerClickHandler{
     private void AfterShow()
     {
         screenShotImage.color = Color.white;
-        myTransform.localScale = Vector3.zero;
+        myTransform.localScale = Vector3.one;
         myTransform.localEulerAngles = new Vector3(0, 0, -25);
         canvasGroup.alpha = 1;
         canvasGroup.blocksRaycasts = true;
@@ -191,6 +191,7 @@ public class PhotoScript:MonoBehaviour,IPointerClickHandler{
             t2d.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);// read new texture pixels to temporary txure2d
             t2d.Apply();
             RenderTexture.active = prev;// restore the previous RenderTexture
+            Destroy(rt);// free the temporary RenderTexture
         }
         return t2d;//return result
     }

@@ -123,7 +123,9 @@ public class ResultTests : RaceTest
         StartLevel();
         Crash(6);
         Engine.Run(6);
-        Tap("ResultWindow.SkipResults");
+        Tap("ResultWindow.SkipResults", 0);
+        Assert.Equal(Vector3.one, Find<PhotoScript>().transform.localScale); // the card rests at full size
+        Engine.Run(1);
         Tap("PhotoScript.OnPointerClick");
         Assert.True(Logged("Amplitude: PhotoShare Tap {Level=0}"));
         Tap("PhotoScript.Share", 0.5f);
