@@ -128,9 +128,9 @@ public class ResultWindow : BaseWindow
     {
         if (base.OpenWindow(sec))
         {
-            // The snapshot sprite is made only if the pool holds a thumbnail; otherwise screen
-            // keeps its earlier value, which may be null.
-            if (pool.thumbnailCount > 0)
+            // The snapshot sprite is made at the first open that finds a thumbnail in the pool and
+            // reused by later opens (it shows the pool's texture); until then screen is null.
+            if (screen == null && pool.thumbnailCount > 0)
             {
                 Texture2D t = pool.thumbnailTextures[0];
                 Rect r = new Rect(0, 0, t.width, t.height);
