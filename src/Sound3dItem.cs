@@ -8,8 +8,12 @@ public class Sound3dItem : MonoBehaviour {
     bool _isPlaying = false;
 
     Tween tweenPlay;
+    Transform target;
+    Vector3 localPoint;
 
-    public bool isPlaying { get { return _isPlaying; } }
+    // A play whose delayed stop was killed (as DOTween.KillAll does before a scene load) no longer
+    // counts, so the source is free again.
+    public bool isPlaying { get { return _isPlaying && tweenPlay.IsActive(); } }
 
     public void Init() {
         source = GetComponent<AudioSource>();
@@ -27,6 +31,20 @@ public class Sound3dItem : MonoBehaviour {
         _isPlaying = true;
     }
 
+    /// <summary>
+    /// Keeps the source at localPoint of target until it stops, without making it target's child.
+    /// </summary>
+    public void Follow(Transform target, Vector3 localPoint) {
+        this.target = target;
+        this.localPoint = localPoint;
+        LateUpdate();
+    }
+
+    void LateUpdate() {
+        if(target != null)
+            transform.position = target.TransformPoint(localPoint);
+    }
+
     public float Volume {
         set {
             // The passed value is ignored; the volume is always read back from
@@ -40,6 +58,7 @@ public class Sound3dItem : MonoBehaviour {
 
         _isPlaying = false;
         tweenPlay = null;
+        target = null;
 
         if(PlaySoundIsStoppedEvent != null)
             PlaySoundIsStoppedEvent(transform);

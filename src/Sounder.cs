@@ -119,10 +119,11 @@ public class Sounder : MonoBehaviour {
             }
         }
 
-        // When every 2D source is busy, a random one is cut off and reused; its loop flag is not
-        // reset here, so it keeps the value of the clip it was playing.
+        // When every 2D source is busy, a random one is cut off and reused with the new clip's
+        // loop flag.
         var src = sources2D[UnityEngine.Random.Range(0, Sources2DCount)];
         src.clip = aud;
+        src.loop = sound.isLoop;
         src.Play();
     }
 
@@ -133,13 +134,9 @@ public class Sounder : MonoBehaviour {
         // If all 3D sources are busy the request is dropped silently.
         for(int i = 0; i < sources3D.Length; i++) {
             if(!sources3D[i].isPlaying) {
-                sources3D[i].transform.SetParent(newParent);
-                sources3D[i].transform.localPosition = localPoint;
-                // The source is put back under parent3D when it stops, so it does not vanish with
-                // a destroyed newParent between plays.
-                sources3D[i].PlaySoundIsStoppedEvent += trans => {
-                    trans.SetParent(parent3D);
-                };
+                // The source stays under parent3D and follows newParent, so it does not vanish
+                // with newParent when that is destroyed while the sound plays.
+                sources3D[i].Follow(newParent, localPoint);
                 sources3D[i].Play(aud, time);
                 return;
             }
@@ -150,10 +147,9 @@ public class Sounder : MonoBehaviour {
         var sound = SoundsList.Get(name);
         var aud = sound.audio;
 
-        // Matches on the assigned clip only, so a source that has finished but still holds the
-        // clip counts as playing.
+        // A source that has finished but still holds the clip does not count.
         for(int i = 0; i < sources2D.Length; i++) {
-            if(sources2D[i].clip == aud)
+            if(sources2D[i].clip == aud && sources2D[i].isPlaying)
                 return true;
         }
         return false;

@@ -181,6 +181,19 @@ public class RaceTests : RaceTest
     }
 
     [Fact]
+    public void LeavingTheLevelWhileCrashSoundsPlayKeepsTheSoundSourcesForLaterPlays()
+    {
+        StartLevel();
+        Crash(100);
+        Tap("GameUIController.OpenPause", 0);
+        Tap("GameUIController.Replay", 2);
+        Sound3dItem[] sources = Find<Sounder>().GetComponentsInChildren<Sound3dItem>();
+        Assert.Equal(5, sources.Length);
+        Assert.All(sources, s => Assert.False(s.isPlaying));
+        AssertNoExceptions();
+    }
+
+    [Fact]
     public void CrashComesSixSecondsAfterTheZoneWithoutAHitAndOnlyOnce()
     {
         StartLevel();

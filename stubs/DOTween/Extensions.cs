@@ -109,6 +109,12 @@ namespace DG.Tweening
             t.Die();
         }
 
+        // false once the tween is killed or done (and for null).
+        public static bool IsActive(this Tween t)
+        {
+            return t != null && t.active;
+        }
+
         public static T Pause<T>(this T t) where T : Tween
         {
             if (t != null && t.active)
