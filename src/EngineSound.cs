@@ -13,6 +13,7 @@ public class EngineSound : MonoBehaviour {
 	[SerializeField]
 	private float startNitroPitch;
 	private float nitroCurrentTime;
+	private Tween nitroFade;
 
 	private void ChangeVolume(float value) {
 		engineSource.volume = value;
@@ -25,6 +26,7 @@ public class EngineSound : MonoBehaviour {
 		engineSource.volume = PlayerData.soundVolume;
 		engineSource.Play();
 		nitroSource.pitch = startNitroPitch;
+		nitroSource.volume = PlayerData.soundVolume;
 	}
 
 	private void Start() {
@@ -37,7 +39,9 @@ public class EngineSound : MonoBehaviour {
 	}
 
 	public void NitroStart() {
-		// Resumes the nitro clip where it last stopped instead of from the start.
+		// Resumes the nitro clip where it last stopped instead of from the start. A fade still
+		// running from NitroStop is killed so its completion does not stop the restarted clip.
+		nitroFade.Kill();
 		nitroSource.time = nitroCurrentTime;
 		nitroSource.DOPitch(startNitroPitch, 0.06f);
 		nitroSource.Play();
@@ -47,7 +51,7 @@ public class EngineSound : MonoBehaviour {
 		nitroCurrentTime = nitroSource.time;
 		// The pitch fade to 0 finishes by stopping the source; the Stop below already halts
 		// playback right away.
-		nitroSource.DOPitch(0, 0.06f).OnComplete(() => {
+		nitroFade = nitroSource.DOPitch(0, 0.06f).OnComplete(() => {
 			nitroSource.Stop();
 		});
 		nitroSource.Stop();

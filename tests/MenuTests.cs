@@ -158,7 +158,27 @@ public class MenuTests : MenuScreenTest
         Fresh();
         Assert.Equal(0.1f, PlayerData.musicVolume);
         Assert.Equal(0f, PlayerData.soundVolume);
+        Launch();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Game0");
+        Engine.Run(1);
+        Assert.All(Engine.FindAll(typeof(EngineSound)), e => Assert.Equal(0f, Field<AudioSource>(e, "nitroSource").volume));
         AssertNoExceptions();
+    }
+
+    [Fact]
+    public void A2DSoundCountsAsPlayingOnlyUntilItsClipEndsAlsoOnASourceThatLooped()
+    {
+        PastFirstPlay();
+        ToMenu();
+        SoundsList.Get("SoundGet").isLoop = true;
+        for (int i = 0; i < 6; i++)
+        {
+            Sounder.Play2D(i < 5 ? "SoundGet" : "MoneyCash"); // the last one cuts off a looping source
+        }
+        Assert.True(Find<Sounder>().IsPlaying("MoneyCash"));
+        Engine.Run(1.5f);
+        Assert.False(Find<Sounder>().IsPlaying("MoneyCash"));
+        Assert.True(Find<Sounder>().IsPlaying("SoundGet"));
     }
 
     [Fact]

@@ -32,7 +32,7 @@ public class StoreTests : MenuScreenTest
         Assert.False(Open(TakePopup));
         Assert.Equal("5", Amount(Menu.topWindow, "bDiamond"));
         Tap("StoreWindow.ChooseNewTypeGoods StoreTrigger[0]");
-        Tap("GoodsItem[1].Buy");
+        Tap("GoodsItem[1].Buy", 0.5f);
         Assert.True(Logged("UnityPurchasing: purchase of coins_1000 not paid"));
         Assert.True(Find<Sounder>().IsPlaying("BadBuySound"));
         Assert.Equal(0, PlayerData.GetNowMoney());
@@ -73,7 +73,7 @@ public class StoreTests : MenuScreenTest
         {
             Assert.Equal(PurchaseProcessingResult.Complete, UnityPurchasing.SimulatePaidPurchaseForTest(key));
         }
-        Engine.Run(1);
+        Engine.Run(0.5f);
         Assert.True(Find<Sounder>().IsPlaying("BadBuySound"));
         Assert.Equal(0, PlayerData.GetNowMoney());
         Assert.Equal(0, PlayerData.GetNowDiamond());
