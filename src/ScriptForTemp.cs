@@ -18,8 +18,9 @@ public class ScriptForTemp : MonoBehaviour {
 			g.transform.localScale = item.transform.localScale;
 		}
 		// Destruction runs only after all copies exist, so the loop above never reads the
-		// transform of an object already destroyed.
-		for(int i = 0; i < items.Length; i++) {
+		// transform of an object already destroyed. It runs from the last item back, so a nested
+		// item goes before the item it sits in and no item is reached after its parent took it.
+		for(int i = items.Length - 1; i >= 0; i--) {
 			DestroyImmediate(items[i].gameObject);
 		}
 	}
