@@ -221,7 +221,8 @@ public class GameController : MonoBehaviour
 
         // The view stays at 40 for 4 s, then widens to 60 over 3 s.
         seq.Append(cameraController.GetCameraFlyMode.GetCamera.DOFieldOfView(60, 3).SetDelay(4));
-        seq.SetEase(Ease.Linear).SetUpdate(true).OnComplete(delegate
+        // OnKill also runs when the scene is left mid-zoom and the sequence is killed unfinished.
+        seq.SetEase(Ease.Linear).SetUpdate(true).OnKill(delegate
         {
             MainGameController.PauseEvent -= OnPauseHandler;
         }
@@ -308,7 +309,8 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            if (checkEndTimeGame != null)
+            // Only a countdown still pending is cancelled; once it has paid, the run stays paid.
+            if (checkEndTimeGame != null && checkEndTimeGame.IsActive())
             {
                 checkEndTimeGame.Kill();
                 checkEndTimeGame = null;

@@ -38,7 +38,7 @@ public class ResultTests : RaceTest
     }
 
     [Fact]
-    public void PickedUpBonusCountsOnceAndANewBounceRestartsTheFiveSecondWait()
+    public void PickedUpBonusCountsOnceANewBounceRestartsTheFiveSecondWaitAndTheRunPaysOnce()
     {
         StartLevel();
         Send(Find<BonusScript>(), "OnTriggerEnter", CarBody);
@@ -52,6 +52,11 @@ public class ResultTests : RaceTest
         Engine.Run(4);
         Assert.Equal(0, PlayerData.GetNowMoney());
         Engine.Run(1.2f);
+        Assert.Equal(Coins(score, time) + 10, PlayerData.GetNowMoney());
+        ManikinBody.velocity = ManikinBody.angularVelocity = new Vector3(3, 3, 3); // moves again after the payout
+        Tap("GameUIController.BackPress"); // back to the flight view
+        ManikinBody.velocity = ManikinBody.angularVelocity = Vector3.zero;
+        Engine.Run(6);
         Assert.Equal(Coins(score, time) + 10, PlayerData.GetNowMoney());
         AssertNoExceptions();
     }

@@ -36,6 +36,15 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
+        {
+            if (t != null)
+            {
+                t.onKill = action;
+            }
+            return t;
+        }
+
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
         {
             if (t != null)
@@ -107,6 +116,11 @@ namespace DG.Tweening
                 t.Complete();
             }
             t.Die();
+        }
+
+        public static bool IsActive(this Tween t)
+        {
+            return t != null && t.active;
         }
 
         public static T Pause<T>(this T t) where T : Tween

@@ -25,6 +25,7 @@ namespace DG.Tweening
         internal bool nested;
         internal TweenCallback onComplete;
         internal TweenCallback onEnd;
+        internal TweenCallback onKill;
         internal double delayElapsed;
         internal double position;
         internal int loopIndex;
@@ -159,6 +160,7 @@ namespace DG.Tweening
             active = false;
             playing = false;
             DOTween.tweens.Remove(this);
+            Fire(onKill);
         }
 
         internal static void Fire(TweenCallback callback)
