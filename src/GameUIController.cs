@@ -314,8 +314,8 @@ public class GameUIController : MonoBehaviour
     /// <summary>
     /// Pops the current entry, then pops the previous Open* and calls it, which pushes that entry
     /// again. For example, [Navigation, Pause] ends as [Navigation]. Results stay on the stack
-    /// without reopening, because the overlays only hid them. Peek needs at least two entries on
-    /// entry.
+    /// without reopening, because the overlays only hid them, and are again the window the next
+    /// close closes. Peek needs at least two entries on entry.
     /// </summary>
     public void BackPress()
     {
@@ -327,6 +327,10 @@ public class GameUIController : MonoBehaviour
         if (BackStack.Peek() != OpenResults)
         {
             BackStack.Pop()();
+        }
+        else
+        {
+            LastOpenWindowMethod = OpenResults;
         }
     }
 

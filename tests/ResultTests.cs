@@ -100,7 +100,7 @@ public class ResultTests : RaceTest
     }
 
     [Fact]
-    public void MoreMoneyOfferPlaysAVideoAndDoublesThePayout()
+    public void MoreMoneyOfferPlaysAVideoDoublesThePayoutAndBackThenClosesTheResults()
     {
         StartLevel();
         Crash(100);
@@ -119,6 +119,8 @@ public class ResultTests : RaceTest
         Assert.Contains("Amplitude: X2 Money {Get coins=" + coins + ", Get diamonds=" + diamonds + "}", Log);
         Assert.False(Ui.moreMoneyWindow.gameObject.activeSelf);
         Assert.Equal((2 * coins).ToString(), Texts(Field<MoneyVisual>(Ui.resultWindow, "money")).Single());
+        Tap("GameUIController.BackPress"); // the results are what back closes now
+        Assert.False(Ui.resultWindow.gameObject.activeSelf);
         AssertNoExceptions();
     }
 
