@@ -37,6 +37,7 @@ public class FlySuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         {
             EngineSound.NitroStart();
             StartFly();
+            SuperPowerActivatedEvent?.Invoke(true);
         };
             
         timerControl.AmmountChangedEvent+=(value =>
@@ -61,6 +62,7 @@ public class FlySuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         {
             EngineSound.NitroStop();
             StopFly();
+            SuperPowerActivatedEvent?.Invoke(false);
         };
     }
     
@@ -95,7 +97,7 @@ public class FlySuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         {
             wheelRotator.Kill(false);
         }
-        var startZ = WheelsPositiveAngle[0].localEulerAngles.z;
+        var startZ = nowZRotateAngle;
         
         // The tween keeps the same rate no matter where it starts: from 45 degrees it takes 0.5 s
         // to reach 90.
@@ -131,7 +133,7 @@ public class FlySuperPowerLogic : MonoBehaviour, ISuperPowerLogic
             wheelRotator.Kill(false);
         }
 
-        var startZ = WheelsPositiveAngle[0].localEulerAngles.z;
+        var startZ = nowZRotateAngle;
         
         // A full 90 degrees returns to 0 in 1 s; from 30 it takes about 0.33 s.
         var duration = startZ / 90f;
@@ -158,9 +160,9 @@ public class FlySuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         // Turns the steer input into a yaw of up to 40 degrees per unit of input.
         nowYRoteteAngle = ControlLogic.GetSteerAngle()*40f ;
         
-        // The roll comes from the hidden wheel's world angle to identity, so the shown wheels spin
-        // with it.
-        float xAngle = Quaternion.Angle(HiddenWheelsNegativeAngle[1].rotation, Quaternion.identity);
+        // The roll is the hidden wheel's signed spin about the car's right axis, so the shown wheels
+        // spin with it.
+        float xAngle = Vector3.SignedAngle(transform.up, HiddenWheelsNegativeAngle[1].up, transform.right);
         
         // Only the wheels at index 0 steer; those at index 1 get the same roll and tilt but no
         // yaw.
@@ -176,7 +178,7 @@ public class FlySuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         WheelsNegativeAngle[1].localRotation = Quaternion.AngleAxis(0,Vector3.up)* Quaternion.AngleAxis(-nowZRotateAngle,Vector3.forward)*Quaternion.AngleAxis(xAngle,Vector3.right);
 
         // Banks the body against the steer direction, blended in slowly by the frame time.
-        transform.rotation = Quaternion.Slerp(transform.rotation, transform.rotation.RotateAround(ControlLogic.GetSteerAngle()*-40f,Vector3.forward),Time.deltaTime);
+        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, ControlLogic.GetSteerAngle()*-40f),Time.deltaTime);
     }
     
 }

@@ -32,6 +32,7 @@ public class RocketSuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         timerControl.StartEvent+=()=>
         {
             EngineSound.NitroStart();
+            SuperPowerActivatedEvent?.Invoke(true);
         };
             
         timerControl.AmmountChangedEvent+=(value =>
@@ -58,6 +59,7 @@ public class RocketSuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         timerControl.StopEvent+=()=>
         {
             EngineSound.NitroStop();
+            SuperPowerActivatedEvent?.Invoke(false);
 
             // When the power-up ends, every rocket still attached is broken off.
             for (int i = 0; i < arrayNitroRockets.Length; i++)

@@ -12,12 +12,13 @@ using Xunit;
 public abstract class RaceTest : GameTest
 {
     /// <summary>A later launch (not the first play, intro seen) to the menu, then the level loaded as the level list does.</summary>
-    protected void StartLevel(int speedLevel = 0)
+    protected void StartLevel(int speedLevel = 0, int car = 0)
     {
         PastFirstPlay();
         Launch();
         Assert.Equal("Start", Scene);
-        PlayerData.GetBoughtCar(0).nowSpeedLevel = speedLevel;
+        if (car != 0) PlayerData.BuyCar(PlayerData.IdActiveCar = car);
+        PlayerData.GetBoughtCar(car).nowSpeedLevel = speedLevel;
         SceneManager.LoadScene("Game0");
         Engine.Run(1);
     }
@@ -124,6 +125,39 @@ public class RaceTests : RaceTest
         Assert.Equal(0f, fill.fillAmount);
         Tap("NavigationWindow.PressSuperButton true");
         Assert.False(nitro.IsActivated);
+        AssertNoExceptions();
+    }
+
+    [Fact]
+    public void RocketPowerReportsItsStartAndStop()
+    {
+        StartLevel(car: 1);
+        var states = new System.Collections.Generic.List<bool>();
+        Find<RocketSuperPowerLogic>().SuperPowerActivatedEvent += states.Add;
+        Tap("NavigationWindow.PressSuperButton true");
+        Tap("NavigationWindow.PressSuperButton true");
+        Assert.Equal(new[] { true, false }, states.Distinct()); // throwing off the last rocket reports the stop again
+        AssertNoExceptions();
+    }
+
+    [Fact]
+    public void FlyCarBanksToAFixedAngleAndItsWheelsTiltFromWhereTheyAreAndSpinWithTheHiddenWheel()
+    {
+        StartLevel(car: 2);
+        var fly = Find<FlySuperPowerLogic>();
+        var car = fly.transform;
+        car.rotation = Quaternion.Euler(0, 90, 0);
+        Field<Transform[]>(fly, "HiddenWheelsNegativeAngle")[1].localRotation = Quaternion.AngleAxis(200, Vector3.right);
+        Tap("NavigationWindow.Rotate 1", 4); // steering held
+        Assert.Equal(90f, car.eulerAngles.y, 0);
+        Assert.InRange(car.eulerAngles.z, 319, 321); // banked 40 degrees against the steering
+        var wheel = Field<Transform[]>(fly, "WheelsPositiveAngle")[1];
+        Assert.True(Quaternion.Angle(Quaternion.AngleAxis(200, Vector3.right), wheel.localRotation) < 1);
+        bool? state = null;
+        fly.SuperPowerActivatedEvent += value => state = value;
+        Tap("NavigationWindow.PressSuperButton true", 0.5f);
+        Assert.True(state);
+        Assert.InRange(Field<float>(fly, "nowZRotateAngle"), 60, 75); // half of its 1 s way up from 0 to 90 (eased)
         AssertNoExceptions();
     }
 
