@@ -20,11 +20,10 @@ public class FollowTransformPositionSphericallyScript : MonoBehaviour, IFollowTr
         if (TargetTransform == null)
             return;
 
-        // The position sits SphereOffset units behind the target along its forward axis. It goes
-        // through the parent to world space when there is a parent, and Offset is then added in
-        // world space.
-        var pos = TargetTransform.localPosition - TargetTransform.forward * SphereOffset;
-        my.position = TargetTransform.parent == null ? pos + Offset : TargetTransform.parent.TransformPoint(pos) + Offset;
+        // The position sits SphereOffset units behind the target along its forward axis, both in
+        // world space, and Offset is then added in world space.
+        var pos = TargetTransform.position - TargetTransform.forward * SphereOffset;
+        my.position = pos + Offset;
     }
 
     public Transform SetTarget { set { TargetTransform = value; } }

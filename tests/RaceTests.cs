@@ -162,6 +162,20 @@ public class RaceTests : RaceTest
     }
 
     [Fact]
+    public void SphericalFollowerSitsBehindATargetUnderATurnedScaledParent()
+    {
+        var target = new GameObject("Target").transform;
+        target.SetParent(new GameObject("Parent").transform);
+        target.parent.rotation = Quaternion.Euler(0, 90, 0);
+        target.parent.localScale = Vector3.one * 2;
+        target.localPosition = new Vector3(0, 0, 5); // at (10, 0, 0), facing +x
+        var follower = new GameObject("Follower").AddComponent<FollowTransformPositionSphericallyScript>();
+        follower.TargetTransform = target;
+        Engine.Run(0.1f);
+        Assert.True(Vector3.Distance(new Vector3(7, 0, 0), follower.transform.position) < 0.01f);
+    }
+
+    [Fact]
     public void RespawnZoneWaitsTwoSecondsAndNoRespawnAfterTheGoalZone()
     {
         StartLevel();
