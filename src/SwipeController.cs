@@ -74,8 +74,8 @@ public class SwipeController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     IsDrag = true;
     DraggedIdSwipeObject = this.gameObject.GetInstanceID();
     EventDataID = eventData.pointerId;
-    // Uses pointerId as an index into Input.touches, so it assumes the id matches the touch slot.
-    EventDataLastPosition = Input.touches[EventDataID].position;
+    // The pointer's own position: pointer ids are no touch slots (the mouse's is -1).
+    EventDataLastPosition = eventData.position;
   }
 
   public void OnPointerUp(PointerEventData eventData) {
@@ -118,13 +118,14 @@ public class SwipeController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     if (DraggedIdSwipeObject != this.gameObject.GetInstanceID()) return;
     var delta = EventDataLastPosition;
 
-    delta = (Input.touches[EventDataID].position - EventDataLastPosition);
+    // With one finger down (two make a pinch) the mouse position follows that touch.
+    delta = ((Vector2)Input.mousePosition - EventDataLastPosition);
 
     // Divides by the screen size so the delta is a fraction of the screen and does not depend on
     // resolution.
     delta.x = delta.x / Screen.width;
     delta.y = delta.y / Screen.height;
-    EventDataLastPosition = Input.touches[EventDataID].position;
+    EventDataLastPosition = Input.mousePosition;
     UpdateVirtualAxis(delta);
   }
 

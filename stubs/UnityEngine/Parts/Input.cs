@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine.Input, legacy Input Manager, and Touch): no device, so no touches, zero axes, no keys.
+// Stand-in for Unity's engine (UnityEngine.Input, legacy Input Manager, and Touch): no device, so no touches, zero axes, no keys, the mouse at the origin.
 using System;
 
 namespace UnityEngine
@@ -21,6 +21,11 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return none; }
+        }
+
+        public static Vector3 mousePosition
+        {
+            get { return Vector3.zero; }
         }
 
         public static Touch GetTouch(int index)
