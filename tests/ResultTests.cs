@@ -38,7 +38,7 @@ public class ResultTests : RaceTest
     }
 
     [Fact]
-    public void PickedUpBonusCountsOnceAndANewBounceRestartsTheFiveSecondWait()
+    public void PickedUpBonusCountsOnceANewBounceRestartsTheFiveSecondWaitAndTheRunPaysOnce()
     {
         StartLevel();
         Send(Find<BonusScript>(), "OnTriggerEnter", CarBody);
@@ -52,6 +52,11 @@ public class ResultTests : RaceTest
         Engine.Run(4);
         Assert.Equal(0, PlayerData.GetNowMoney());
         Engine.Run(1.2f);
+        Assert.Equal(Coins(score, time) + 10, PlayerData.GetNowMoney());
+        ManikinBody.velocity = ManikinBody.angularVelocity = new Vector3(3, 3, 3); // moves again after the payout
+        Tap("GameUIController.BackPress"); // back to the flight view
+        ManikinBody.velocity = ManikinBody.angularVelocity = Vector3.zero;
+        Engine.Run(6);
         Assert.Equal(Coins(score, time) + 10, PlayerData.GetNowMoney());
         AssertNoExceptions();
     }
@@ -95,7 +100,7 @@ public class ResultTests : RaceTest
     }
 
     [Fact]
-    public void MoreMoneyOfferPlaysAVideoAndDoublesThePayout()
+    public void MoreMoneyOfferPlaysAVideoDoublesThePayoutAndBackThenClosesTheResults()
     {
         StartLevel();
         Crash(100);
@@ -114,6 +119,8 @@ public class ResultTests : RaceTest
         Assert.Contains("Amplitude: X2 Money {Get coins=" + coins + ", Get diamonds=" + diamonds + "}", Log);
         Assert.False(Ui.moreMoneyWindow.gameObject.activeSelf);
         Assert.Equal((2 * coins).ToString(), Texts(Field<MoneyVisual>(Ui.resultWindow, "money")).Single());
+        Tap("GameUIController.BackPress"); // the results are what back closes now
+        Assert.False(Ui.resultWindow.gameObject.activeSelf);
         AssertNoExceptions();
     }
 

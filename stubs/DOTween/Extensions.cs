@@ -36,6 +36,15 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
+        {
+            if (t != null)
+            {
+                t.onKill = action;
+            }
+            return t;
+        }
+
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
         {
             if (t != null)
