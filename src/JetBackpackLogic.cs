@@ -30,6 +30,7 @@ public class JetBackpackLogic : MonoBehaviour,ISuperPowerLogic
             bodyWithJetBackPack.constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
 
             JetBackPackNitroSound.NitroStart();
+            SuperPowerActivatedEvent?.Invoke(true);
         };
 
         timerControl.AmmountChangedEvent += (float value) =>
@@ -49,6 +50,7 @@ public class JetBackpackLogic : MonoBehaviour,ISuperPowerLogic
         {
             bodyWithJetBackPack.constraints = RigidbodyConstraints.None;
             JetBackPackNitroSound.NitroStop();
+            SuperPowerActivatedEvent?.Invoke(false);
         };
     }
 

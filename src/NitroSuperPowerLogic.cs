@@ -23,6 +23,7 @@ public class NitroSuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         timerControl.StartEvent+=()=>
         {
             EngineSound.NitroStart();
+            SuperPowerActivatedEvent?.Invoke(true);
         };
             
         // The raw value updates the UI bar and tells the car logic to apply nitro each tick.
@@ -47,6 +48,7 @@ public class NitroSuperPowerLogic : MonoBehaviour, ISuperPowerLogic
         timerControl.StopEvent+=()=>
         {
             EngineSound.NitroStop();
+            SuperPowerActivatedEvent?.Invoke(false);
         };
     }
     

@@ -113,6 +113,8 @@ public class RaceTests : RaceTest
         var fill = Find<NitroSuperPowerButton>().GetComponentInChildren<Image>();
         var body = Find<CarController>().GetComponent<Rigidbody>();
         float speed = body.velocity.magnitude;
+        var states = new System.Collections.Generic.List<bool>();
+        nitro.SuperPowerActivatedEvent += states.Add;
         Tap("NavigationWindow.PressSuperButton true");
         Assert.True(nitro.IsActivated);
         Assert.InRange(fill.fillAmount, 0.45f, 0.55f);
@@ -125,6 +127,7 @@ public class RaceTests : RaceTest
         Assert.Equal(0f, fill.fillAmount);
         Tap("NavigationWindow.PressSuperButton true");
         Assert.False(nitro.IsActivated);
+        Assert.Equal(new[] { true, false, true, false }, states);
         AssertNoExceptions();
     }
 
