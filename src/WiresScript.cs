@@ -22,7 +22,7 @@ public class WiresScript : MonoBehaviour
     {
         for (int i = 0; i < Wires.Length; i++)
         {
-            var newObj = Instantiate(ManikinOilBlood) as GameObject;
+            var newObj = Instantiate(ManikinOilBlood);
             newObj.transform.SetParent(Wires[i].wire.transform);
             newObj.transform.localPosition = Vector3.zero;
             newObj.transform.localEulerAngles = Vector3.zero.SetX(270);
