@@ -116,10 +116,9 @@ public class SwipeController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     timer = Time.unscaledTime;
     // Only the object that took the drag reads touches, though every instance resets the timer.
     if (DraggedIdSwipeObject != this.gameObject.GetInstanceID()) return;
-    var delta = EventDataLastPosition;
 
     // With one finger down (two make a pinch) the mouse position follows that touch.
-    delta = ((Vector2)Input.mousePosition - EventDataLastPosition);
+    var delta = ((Vector2)Input.mousePosition - EventDataLastPosition);
 
     // Divides by the screen size so the delta is a fraction of the screen and does not depend on
     // resolution.
