@@ -120,7 +120,7 @@ public class DownWindow : BaseWindow
     public void OpenWindow(float sec, bool WithGarage, bool WithRepeate = false)
     {
         // The 10 is the attempt cap, matching the clamp in LateUpdate.
-        Trying.text = string.Format("{0}/{1}", PlayerData.GetNowManikin(), 10);
+        Trying.text = string.Format("{0}/{1}", PlayerData.GetNowManikin(), MagicNumbers.MaxManikinAds);
         bGarage.gameObject.SetActive(WithGarage);
         bRepeate.gameObject.SetActive(WithRepeate);
         OpenWindow(sec);
@@ -162,12 +162,12 @@ public class DownWindow : BaseWindow
     public void AddMoneyHandler(int count, TypeGoods typeGoods)
     {
 
-        Trying.text = string.Format("{0}/{1}", PlayerData.GetNowManikin(), 10);
+        Trying.text = string.Format("{0}/{1}", PlayerData.GetNowManikin(), MagicNumbers.MaxManikinAds);
     }
 
     public void RemoveMoneyHandler(int count, TypeGoods typeGoods)
     {
-        Trying.text = string.Format("{0}/{1}", PlayerData.GetNowManikin(), 10);
+        Trying.text = string.Format("{0}/{1}", PlayerData.GetNowManikin(), MagicNumbers.MaxManikinAds);
     }
 
     public void TryStartPlay()
@@ -198,7 +198,7 @@ public class DownWindow : BaseWindow
             {
                 // Credits one attempt per completed timer tick, capped so the total stays at 10
                 // when fewer are held. With 3 held and 9 queued, only 7 are added.
-                PlayerData.AddMoney(Mathf.Clamp(timer.QueueComplite.Count, 0, 10 - PlayerData.GetNowManikin()), TypeGoods.Manikin);
+                PlayerData.AddMoney(Mathf.Clamp(timer.QueueComplite.Count, 0, MagicNumbers.MaxManikinAds - PlayerData.GetNowManikin()), TypeGoods.Manikin);
                 // The queue is cleared even when the clamp dropped ticks, so extra completions are
                 // discarded instead of being credited again next frame.
                 timer.QueueComplite.Clear();
