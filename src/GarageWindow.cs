@@ -135,13 +135,13 @@ public class GarageWindow : BaseWindow
                 // Only an owned car is committed as active. Its skin is committed only when the
                 // lookup returns the shown skin id; otherwise the platform falls back to the
                 // lookup's skin.
-                PlayerData.CarData carData1 = PlayerData.GetBoughtCar(idShowedCar);
-                if (carData1 != null)
+                PlayerData.CarData carData = PlayerData.GetBoughtCar(idShowedCar);
+                if (carData != null)
                 {
                     PlayerData.IdActiveCar = idShowedCar;
                     if (idSkinShowedCar == PlayerData.GetIdBoughtSkinOfBoughtCar(idShowedCar, idSkinShowedCar))
                     {
-                        carData1.idActiveSkin = idSkinShowedCar;
+                        carData.idActiveSkin = idSkinShowedCar;
                     }
                     else
                     {
@@ -259,15 +259,15 @@ public class GarageWindow : BaseWindow
             {
                 if (car.skins[n].skin.preview != null)
                 {
-                    var myOb = Instantiate(PrefabColorPreview, ContextForColorPreview).GetComponent<bColorPreview>();
-                    myOb.transform.localScale = Vector3.one;
-                    myOb.transform.SetSiblingIndex(0);
-                    myOb.Init(car.skins[n].skin.preview, n, i);
-                    myOb.gameObject.SetActive(false);
+                    var previewButton = Instantiate(PrefabColorPreview, ContextForColorPreview).GetComponent<bColorPreview>();
+                    previewButton.transform.localScale = Vector3.one;
+                    previewButton.transform.SetSiblingIndex(0);
+                    previewButton.Init(car.skins[n].skin.preview, n, i);
+                    previewButton.gameObject.SetActive(false);
 
-                    myOb.SkinSelectedEvent += ShowSkin;
+                    previewButton.SkinSelectedEvent += ShowSkin;
 
-                    arrayPreviewButtons.Add(myOb);
+                    arrayPreviewButtons.Add(previewButton);
                 }
             }
         }
