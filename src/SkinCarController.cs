@@ -17,9 +17,9 @@ public class SkinCarController : MonoBehaviour
 
     public void ShowSkin(int idSkin)
     {
-        CarsList.CarItem cMensor = CarsList.GetCarInfo(idCar);
+        CarsList.CarItem carInfo = CarsList.GetCarInfo(idCar);
         // idSkin indexes the car's skin array directly; an index out of range throws.
-        SkinSetting skin = cMensor.skins[idSkin].skin;
+        SkinSetting skin = carInfo.skins[idSkin].skin;
 
         for (int i = 0; i < items.Length; i++)
         {
