@@ -28,10 +28,10 @@ public class NewCarLogic : MonoBehaviour, ICarLogic
         var listWheels = GetComponentsInChildren<WheelCollider>(true);
         for (int i = 0; i < listWheels.Length; i++)
         {
-            var val = listWheels[i].sidewaysFriction;
+            var friction = listWheels[i].sidewaysFriction;
             // Maps mobility 0 to 1, 50 to 8 and 100 to 15.
-            val.stiffness = mobility / 100f * 14f + 1;
-            listWheels[i].sidewaysFriction = val;
+            friction.stiffness = mobility / 100f * 14f + 1;
+            listWheels[i].sidewaysFriction = friction;
 
             Debug.Log(listWheels[i].sidewaysFriction.stiffness);
         }
