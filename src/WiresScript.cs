@@ -22,11 +22,11 @@ public class WiresScript : MonoBehaviour
     {
         for (int i = 0; i < Wires.Length; i++)
         {
-            var newObj = Instantiate(ManikinOilBlood);
-            newObj.transform.SetParent(Wires[i].wire.transform);
-            newObj.transform.localPosition = Vector3.zero;
-            newObj.transform.localEulerAngles = Vector3.zero.SetX(270);
-            newObj.transform.localScale = Vector3.one;
+            var oilBlood = Instantiate(ManikinOilBlood);
+            oilBlood.transform.SetParent(Wires[i].wire.transform);
+            oilBlood.transform.localPosition = Vector3.zero;
+            oilBlood.transform.localEulerAngles = Vector3.zero.SetX(270);
+            oilBlood.transform.localScale = Vector3.one;
         }
 
     }
