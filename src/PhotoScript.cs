@@ -213,10 +213,10 @@ public class PhotoScript:MonoBehaviour,IPointerClickHandler{
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
                 AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
                 
-                AndroidJavaClass fileObject = new AndroidJavaClass("java.io.File");
-                AndroidJavaObject fileObject2 = new AndroidJavaObject("java.io.File", destination);
+                AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");
+                AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", destination);
                 // The image is passed as a file URI to the JPEG saved in persistent data.
-                AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject2);
+                AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
 
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), Translator.Translate("shareTitle"));
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText);
