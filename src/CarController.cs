@@ -74,7 +74,7 @@ public class CarController : MonoBehaviour
     void FixedUpdate()
     {
         // 3.6 turns m/s into km/h. For example, 100 m/s gives 100 * 0.092 * 3.6 = 33.12.
-        _currentSpeed = rb.velocity.magnitude * 0.092f * 3.6f;
+        _currentSpeed = rb.velocity.magnitude * 0.092f * MagicNumbers.KMPH;
         // Speed as a fraction of the top speed across all levels. For example, 33.12 / 66.24 =
         // 0.5.
         EngineSound.SpeedChanged(_currentSpeed / fullMaxSpeed);
