@@ -84,8 +84,7 @@ public class SaveController
             {
                 BinaryFormatter binaryFormatterInput = new BinaryFormatter();
 
-                T serializableObject = (T)binaryFormatterInput.Deserialize(filteredDataInputStream);
-                return serializableObject;
+                return (T)binaryFormatterInput.Deserialize(filteredDataInputStream);
             }
         }
         else
@@ -115,8 +114,7 @@ public class SaveController
         try
         {
 			string value = SPlayerPrefs.GetString (key);
-			bool result = bool.Parse (value);
-			return result;
+			return bool.Parse (value);
 		}
 		catch
 		{
@@ -140,8 +138,7 @@ public class SaveController
 		try
 		{
 			string value = SPlayerPrefs.GetString(key);
-			float result = float.Parse (value);
-			return result;
+			return float.Parse (value);
 		}
 		catch 
 		{
@@ -165,8 +162,7 @@ public class SaveController
 		try
 		{
 			string value = SPlayerPrefs.GetString(key);
-			int result = int.Parse (value);
-			return result;
+			return int.Parse (value);
 		}
 		
 		catch 
@@ -184,8 +180,7 @@ public class SaveController
 
         try
         {
-            string value = SPlayerPrefs.GetString(key);
-            return value;
+            return SPlayerPrefs.GetString(key);
         }
 
         catch
