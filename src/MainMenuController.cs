@@ -49,7 +49,7 @@ public class MainMenuController : MonoBehaviour
 
     private Tweener watchingCameraLoop;
     private Sequence open;
-    private Tween SoOpen;
+    private Tween openStartWindowCall;
 
     private void Awake()
     {
@@ -143,7 +143,7 @@ public class MainMenuController : MonoBehaviour
                 cameraMove.cameraRotationFollow.Offset = Vector3.Lerp(nowRotationTarget, endRotationTarget, value);
             }).OnComplete(() =>
             {
-                SoOpen = 
+                openStartWindowCall = 
                 DOVirtual.DelayedCall(0.5f, () =>
                 {
                     LastOpenWindowMethod = OpenStart;
