@@ -85,19 +85,19 @@ public class OldCarLogic : MonoBehaviour, ICarLogic {
 	/// Returns null for a value outside the enum, which the setters would then fail on.
 	/// </summary>
 	private Wheel[] GetPrivodWheels(TypePrivod value) {
-		Wheel[] wheels = null;
+		Wheel[] selectedWheels = null;
 		switch(value) {
 			case TypePrivod.Forward:
-				wheels = new Wheel[] { forwardLeftWheel, forwardRighttWheel };
+				selectedWheels = new Wheel[] { forwardLeftWheel, forwardRighttWheel };
 				break;
 			case TypePrivod.Back:
-				wheels = new Wheel[] { backLeftWheel, backRighttWheel };
+				selectedWheels = new Wheel[] { backLeftWheel, backRighttWheel };
 				break;
 			case TypePrivod.Full:
-				wheels = new Wheel[] { forwardLeftWheel, forwardRighttWheel, backLeftWheel, backRighttWheel };
+				selectedWheels = new Wheel[] { forwardLeftWheel, forwardRighttWheel, backLeftWheel, backRighttWheel };
 				break;
 		}
-		return wheels;
+		return selectedWheels;
 	}
 
 	public enum TypePrivod {
