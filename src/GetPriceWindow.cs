@@ -47,7 +47,7 @@ public class GetPriceWindow : BaseWindow
         {
             GameUIController.current.bonusWindow.AddBonus(TypeGoods.Money, 50, startPosY: -150, endPosY: 0f, time: 1f);
         }, true);
-        Sounder.Play2D((string)MoneyCash);
+        Sounder.Play2D(MoneyCash);
     }
 
     public void ChooseDiamond()
@@ -59,6 +59,6 @@ public class GetPriceWindow : BaseWindow
         {
             GameUIController.current.bonusWindow.AddBonus(TypeGoods.Diamond, 5, startPosY: -150, endPosY: 0f, time: 1f);
         }, true);
-        Sounder.Play2D((string)MoneyCash);
+        Sounder.Play2D(MoneyCash);
     }
 }

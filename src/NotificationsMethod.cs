@@ -8,7 +8,7 @@ public static class NotificationsMethod
     /// </summary>
     public static void SendNotificationManikinReady()
     {
-        var sec = (long)0;
+        long sec = 0;
         for (int i = 1; i <= 3; i++)
         {
             var nowTimeSpan = new TimeSpan(i * 24, 0, 0);
