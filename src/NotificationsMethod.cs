@@ -22,8 +22,7 @@ public static class NotificationsMethod
         // Only the hour is checked. Example: 20:30 plus 1h gives 21:30, which is dark.
         var hour = (current + time).Hour;
 
-        var isDarkTime = (hour >= 21 || hour < 9);
-        return isDarkTime;
+        return hour >= 21 || hour < 9;
     }
 
     /// <summary>
