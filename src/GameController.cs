@@ -274,8 +274,8 @@ public class GameController : MonoBehaviour
                 // Example: score 1200 and time 4 give total 6000, money 60, and diamonds
                 // floor(1200/500)+floor(4/5) = 2.
                 float total = (time + 1) * score;
-                money = (int)(total / 100f);
-                diamond = (int)(Mathf.Floor(score / 500f) + Mathf.Floor(time / 5f));
+                money = (int)(total / MagicNumbers.TotalScoreToMoney);
+                diamond = (int)(Mathf.Floor(score / MagicNumbers.HitPointsToDiamonds) + Mathf.Floor(time / MagicNumbers.SecondToDiamonds));
 
                 PlayerData.AddMoney(money, TypeGoods.Money);
                 PlayerData.AddMoney(diamond, TypeGoods.Diamond);
