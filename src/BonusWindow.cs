@@ -14,13 +14,13 @@ public class BonusWindow : BaseWindow
     public void AddBonus(TypeGoods type, int count, float startPosY = -150f, float endPosY = 0, float time = 1f)
     {
         // Each call spawns its own label, so several bonuses can show at once.
-        GameObject temp = Instantiate(BonusPrefab, transform);
-        temp.transform.localScale = Vector3.one;
-        var rt = temp.GetComponent<RectTransform>();
+        GameObject bonus = Instantiate(BonusPrefab, transform);
+        bonus.transform.localScale = Vector3.one;
+        var rt = bonus.GetComponent<RectTransform>();
         rt.anchoredPosition = new Vector2(0, startPosY);
-        var cg = temp.GetComponent<CanvasGroup>();
+        var cg = bonus.GetComponent<CanvasGroup>();
         cg.alpha = 0;
-        var mv = temp.GetComponentInChildren<MoneyVisual>(true);
+        var mv = bonus.GetComponentInChildren<MoneyVisual>(true);
         // Yellow for Money, cyan for Diamond, red for any other type.
         mv.SetValue((count > 0 ? "+" : "-") + Mathf.Abs(count), type == TypeGoods.Money ? Color.yellow : type == TypeGoods.Diamond ? Color.cyan : Color.red);
         mv.SetMoneyType(type, true);
@@ -31,6 +31,6 @@ public class BonusWindow : BaseWindow
         Sequence s = DOTween.Sequence();
         s.Append(cg.DOFade(1, time / 2).SetEase(Ease.OutQuad));
         s.Append(cg.DOFade(0, time / 2).SetEase(Ease.OutQuad));
-        s.SetUpdate(true).SetEase(Ease.Linear).OnComplete(() => Destroy(temp, 0.1f));
+        s.SetUpdate(true).SetEase(Ease.Linear).OnComplete(() => Destroy(bonus, 0.1f));
     }
 }

@@ -108,7 +108,7 @@ public class TopWindow : BaseWindow
             UpdateValueMoney();
 
             //Анимация +Деньги или +Бонусы
-            GameObject temp = Instantiate(prefabAnimateMoney);
+            GameObject animateMoney = Instantiate(prefabAnimateMoney);
 
             // Only Money and Diamond get a parent; other types leave the instance at the scene
             // root.
@@ -116,36 +116,36 @@ public class TopWindow : BaseWindow
             {
                 case TypeGoods.Money:
                 {
-                        temp.transform.SetParent(bMoney.transform); break;
+                        animateMoney.transform.SetParent(bMoney.transform); break;
                 }
                 case TypeGoods.Diamond:
                 {
-                        temp.transform.SetParent(bDiamond.transform); break;
+                        animateMoney.transform.SetParent(bDiamond.transform); break;
                 }
             }
 
             // SetParent keeps the world transform by default, so local scale is reset to 1 here.
-            temp.transform.localScale = Vector3.one;
-            RectTransform temp_Rect = temp.GetComponent<RectTransform>();
+            animateMoney.transform.localScale = Vector3.one;
+            RectTransform animateMoneyRect = animateMoney.GetComponent<RectTransform>();
             // Starts at y 50 and sinks to 0 over 1 s.
-            temp_Rect.anchoredPosition = new Vector2(50, 50);
-            CanvasGroup temp_CanvasGroup = temp.GetComponent<CanvasGroup>();
+            animateMoneyRect.anchoredPosition = new Vector2(50, 50);
+            CanvasGroup animateMoneyCanvasGroup = animateMoney.GetComponent<CanvasGroup>();
             // Invisible until the fade-in.
-            temp_CanvasGroup.alpha = 0f;
-            MoneyVisual temp_Text = temp.GetComponentInChildren<MoneyVisual>(true);
-            temp_Text.SetValue("+" + count);
-            temp_Text.SetColorText(Color.green);
-            temp_Text.SetMoneyType(typeGoods, true);
+            animateMoneyCanvasGroup.alpha = 0f;
+            MoneyVisual animateMoneyVisual = animateMoney.GetComponentInChildren<MoneyVisual>(true);
+            animateMoneyVisual.SetValue("+" + count);
+            animateMoneyVisual.SetColorText(Color.green);
+            animateMoneyVisual.SetMoneyType(typeGoods, true);
 
-            temp_Rect.DOAnchorPosY(0, 1f).SetEase(Ease.Linear);
+            animateMoneyRect.DOAnchorPosY(0, 1f).SetEase(Ease.Linear);
 
             // A 0.5 s fade-in plus a 0.5 s fade-out matches the 1 s move, and the object is
             // destroyed 0.1 s after that; this runs on scaled time, unlike the window sequences.
             Sequence animMoney = DOTween.Sequence();
-            animMoney.Append(temp_CanvasGroup.DOFade(1, 0.5f).SetEase(Ease.OutQuad));
-            animMoney.Append(temp_CanvasGroup.DOFade(0, 0.5f).SetEase(Ease.OutQuad));
+            animMoney.Append(animateMoneyCanvasGroup.DOFade(1, 0.5f).SetEase(Ease.OutQuad));
+            animMoney.Append(animateMoneyCanvasGroup.DOFade(0, 0.5f).SetEase(Ease.OutQuad));
             animMoney.SetEase(Ease.Linear).OnComplete(() => {
-                Destroy(temp, 0.1f);
+                Destroy(animateMoney, 0.1f);
             });
         }
     }
@@ -154,38 +154,38 @@ public class TopWindow : BaseWindow
         UpdateValueMoney();
 
         //Анимация -Деньги или -Бонусы
-        GameObject temp = Instantiate(prefabAnimateMoney);
+        GameObject animateMoney = Instantiate(prefabAnimateMoney);
 
         switch (typeGoods)
         {
             case TypeGoods.Money:
                 {
-                    temp.transform.SetParent(bMoney.transform); break;
+                    animateMoney.transform.SetParent(bMoney.transform); break;
                 }
             case TypeGoods.Diamond:
                 {
-                    temp.transform.SetParent(bDiamond.transform); break;
+                    animateMoney.transform.SetParent(bDiamond.transform); break;
                 }
         }
 
-        temp.transform.localScale = Vector3.one;
-        RectTransform temp_Rect = temp.GetComponent<RectTransform>();
+        animateMoney.transform.localScale = Vector3.one;
+        RectTransform animateMoneyRect = animateMoney.GetComponent<RectTransform>();
         // Starts at y -30 and sinks to -50 over 1 s.
-        temp_Rect.anchoredPosition = new Vector2(50, -30);
-        CanvasGroup temp_CanvasGroup = temp.GetComponent<CanvasGroup>();
-        temp_CanvasGroup.alpha = 0f;
-        MoneyVisual temp_Text = temp.GetComponentInChildren<MoneyVisual>(true);
-        temp_Text.SetValue("-" + count);
-        temp_Text.SetColorText(Color.red);
-        temp_Text.SetMoneyType(typeGoods, true);
+        animateMoneyRect.anchoredPosition = new Vector2(50, -30);
+        CanvasGroup animateMoneyCanvasGroup = animateMoney.GetComponent<CanvasGroup>();
+        animateMoneyCanvasGroup.alpha = 0f;
+        MoneyVisual animateMoneyVisual = animateMoney.GetComponentInChildren<MoneyVisual>(true);
+        animateMoneyVisual.SetValue("-" + count);
+        animateMoneyVisual.SetColorText(Color.red);
+        animateMoneyVisual.SetMoneyType(typeGoods, true);
 
-        temp_Rect.DOAnchorPosY(-50, 1f).SetEase(Ease.Linear);
+        animateMoneyRect.DOAnchorPosY(-50, 1f).SetEase(Ease.Linear);
 
         Sequence animMoney = DOTween.Sequence();
-        animMoney.Append(temp_CanvasGroup.DOFade(1, 0.5f).SetEase(Ease.OutQuad));
-        animMoney.Append(temp_CanvasGroup.DOFade(0, 0.5f).SetEase(Ease.OutQuad));
+        animMoney.Append(animateMoneyCanvasGroup.DOFade(1, 0.5f).SetEase(Ease.OutQuad));
+        animMoney.Append(animateMoneyCanvasGroup.DOFade(0, 0.5f).SetEase(Ease.OutQuad));
         animMoney.SetEase(Ease.Linear).OnComplete(() => {
-            Destroy(temp, 0.1f);
+            Destroy(animateMoney, 0.1f);
         });
     }
 
