@@ -11,11 +11,11 @@ public class BanerItem : MonoBehaviour
         rb.isKinematic = true;
     }
 
-    private void OnTriggerEnter(Collider man)
+    private void OnTriggerEnter(Collider other)
     {
         
         
-        if(man.gameObject.CompareTag("Manikin") || man.gameObject.CompareTag("Car"))
+        if(other.gameObject.CompareTag("Manikin") || other.gameObject.CompareTag("Car"))
         {
             rb.isKinematic = false;
         }

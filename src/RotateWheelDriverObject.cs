@@ -37,7 +37,7 @@ public class RotateWheelDriverObject
                 Rotate = RotateZ;
                 break;
             default:
-                Rotate = (float obj)=> { };
+                Rotate = (float angle)=> { };
                 break;               
         }
     }
