@@ -8,7 +8,7 @@ public static class NotificationsMethod
     /// </summary>
     public static void SendNotificationManikinReady()
     {
-        var sec = (long)0;
+        long sec = 0;
         for (int i = 1; i <= 3; i++)
         {
             var nowTimeSpan = new TimeSpan(i * 24, 0, 0);
@@ -22,8 +22,7 @@ public static class NotificationsMethod
         // Only the hour is checked. Example: 20:30 plus 1h gives 21:30, which is dark.
         var hour = (current + time).Hour;
 
-        var isDarkTime = (hour >= 21 || hour < 9);
-        return isDarkTime;
+        return hour >= 21 || hour < 9;
     }
 
     /// <summary>
