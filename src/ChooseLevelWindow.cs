@@ -68,7 +68,7 @@ public class ChooseLevelWindow : BaseWindow
 			if (item_level.id_level == -1)
 				continue;
 
-			GameObject obj_levels = (GameObject)GameObject.Instantiate (prefabLevels, parentForLevels);
+			GameObject obj_levels = GameObject.Instantiate (prefabLevels, parentForLevels);
 			LevelButon Begin_button = obj_levels.GetComponent<LevelButon> ();
 			Begin_button.transform.localScale = Vector3.one;
 

@@ -51,14 +51,14 @@ public class ManikinHitDetecter : MonoBehaviour
     private void Awake()
     {
         myTransform = transform;
-        var partBody = ManikinSetting.Get((string)bodyPart);
+        var partBody = ManikinSetting.Get(bodyPart);
         cost = partBody.hit.cost;
         minForceHit = partBody.hit.minForceHit;
         maxForceHit = partBody.hit.maxForceHit;
-        var part = ManikinSetting.Get((string)bodyPart);
+        var part = ManikinSetting.Get(bodyPart);
         GetComponent<RigidBodyCenterOfMass>().SetCenter(part.centerOfMass);
         var rigidBody = GetComponent<Rigidbody>();
-        rigidBody.mass = ManikinSetting.GetMass((string)bodyPart);
+        rigidBody.mass = ManikinSetting.GetMass(bodyPart);
         rigidBody.drag = 0.1f;
         range = maxForceHit - minForceHit;
         _IsFly = true;
@@ -93,7 +93,7 @@ public class ManikinHitDetecter : MonoBehaviour
                 // adding half the part's cost.
                 nowHitCoef = (nowForceHit - minForceHit) / range;
                 _nowScore += cost * nowHitCoef;
-                HitEvent((string)bodyPart, myTransform);
+                HitEvent(bodyPart, myTransform);
                 // Kill the running fade so a new hit restarts the tint instead of fighting the old
                 // tween.
                 if (damaging != null)
