@@ -206,7 +206,7 @@ public class ResultWindow : BaseWindow
             // One diamond per full 500 points, e.g. score 1700 gives 3. If one frame jumps past
             // two thresholds, only one diamond is added per callback and the count catches up on
             // later frames.
-            if (countHit != Mathf.FloorToInt(value / 500))
+            if (countHit != Mathf.FloorToInt(value / MagicNumbers.HitPointsToDiamonds))
             {
                 countHit++;
                 diamond.SetValue(++countDiamonds, white);
@@ -220,7 +220,7 @@ public class ResultWindow : BaseWindow
             // One diamond per full 5 seconds of fly time, shared in countDiamonds with the
             // hit-point awards, so the shown total can differ from countDiamond until OnComplete
             // sets the real value.
-            if (countTime != Mathf.FloorToInt(value / 5))
+            if (countTime != Mathf.FloorToInt(value / MagicNumbers.SecondToDiamonds))
             {
                 countTime++;
                 diamond.SetValue(++countDiamonds, white);
@@ -241,7 +241,7 @@ public class ResultWindow : BaseWindow
             countSound++;
             // Shows one coin per full 100 total points while counting, e.g. 2350 shows 23.
             // OnComplete then replaces it with countMoney.
-            money.SetValue(Mathf.FloorToInt(value / 100), white);
+            money.SetValue(Mathf.FloorToInt(value / MagicNumbers.TotalScoreToMoney), white);
 
 
         }).SetDelay(.4f));
