@@ -41,8 +41,7 @@ public class PreSettingsPartCarTool : MonoBehaviour
 
             part_hj.useLimits = true;
             
-            var part_bottom = part.gameObject.AddComponent<PartCarBase>();
-            part_bottom.SetConnectBody(bodyForConnect);
+            part.gameObject.AddComponent<PartCarBase>().SetConnectBody(bodyForConnect);
         }
         
         

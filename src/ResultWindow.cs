@@ -359,7 +359,6 @@ public class ResultWindow : BaseWindow
 
     private void SetTextTotalScore(float value)
     {
-        float t = Mathf.Floor(value);
         // Casting drops the fraction, so the total never shows decimals.
         totalScore.text = string.Format("{0:### ##0}", (int)value);
     }
