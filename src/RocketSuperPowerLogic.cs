@@ -120,9 +120,9 @@ public class RocketSuperPowerLogic : MonoBehaviour, ISuperPowerLogic
 
         // This timer has no owner and is never stopped, so the flame burns out over the time that
         // was left.
-        var parentTimer = new SuperPowerTimerControl(timerControl.nowTime);
-        parentTimer.SmoothAmmountChangedEvent += nitro.SetNitro;
-        parentTimer.Start();
+        var rocketTimer = new SuperPowerTimerControl(timerControl.nowTime);
+        rocketTimer.SmoothAmmountChangedEvent += nitro.SetNitro;
+        rocketTimer.Start();
         
         CheckGoodRocket();
     }
