@@ -73,14 +73,14 @@ public class NitroObject : MonoBehaviour {
 		forceObject.relativeForce = new Vector3(0f, 0f, 0f);
 	}
 
-	private Vector3 GetNewForceX(float angle) {
-		// angle is the force magnitude; axisDirection sets its sign along the axis.
-		return new Vector3(angle * axisDirection, 0, 0);
+	private Vector3 GetNewForceX(float force) {
+		// force is the magnitude; axisDirection sets its sign along the axis.
+		return new Vector3(force * axisDirection, 0, 0);
 	}
-	private Vector3 GetNewForceY(float angle) {
-		return new Vector3(0, angle * axisDirection, 0);
+	private Vector3 GetNewForceY(float force) {
+		return new Vector3(0, force * axisDirection, 0);
 	}
-	private Vector3 GetNewForceZ(float angle) {
-		return new Vector3(0, 0, angle * axisDirection);
+	private Vector3 GetNewForceZ(float force) {
+		return new Vector3(0, 0, force * axisDirection);
 	}
 }
