@@ -173,7 +173,7 @@ public class Store : IStoreListener
                     }
                     // Manikins are capped so the total never exceeds 10. Example: holding 7 with a
                     // reward of 5 grants 3; holding 10 or more grants 0.
-                    count = Mathf.Clamp(item.countGoods, 0, 10 - PlayerData.GetNowManikin());
+                    count = Mathf.Clamp(item.countGoods, 0, MagicNumbers.MaxManikinAds - PlayerData.GetNowManikin());
                 }
                 else if (item.typeGoods == TypeGoods.Money)
                 {
