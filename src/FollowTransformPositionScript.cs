@@ -26,8 +26,6 @@ public class FollowTransformPositionScript : MonoBehaviour, IFollowTransform
         my.position = TargetTransform.position;
         if (RepeatRotation)
         {
-            Quaternion rot = TargetTransform.rotation;
-            rot.z = 0;
             // A Speed of 0 copies the rotation outright. Otherwise the follower eases toward the
             // target's facing, with the up vector flipped when the target is upside down.
             my.rotation = Speed == 0 ? TargetTransform.rotation: Quaternion.Lerp(my.rotation, Quaternion.LookRotation(TargetTransform.forward, TargetTransform.up*(Vector3.Dot(TargetTransform.up, Vector3.up) < 0?-1:1)), Time.deltaTime * Speed);

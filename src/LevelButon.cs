@@ -77,8 +77,6 @@ public class LevelButon : MonoBehaviour {
             TitleScore.SetActive(false);
             TextScore.gameObject.SetActive(false);
             bReplays.SetActive(false);
-            var typeGoods = levelInfo.isDiamondPrice ? TypeGoods.DIAMOND : TypeGoods.MONEY;
-            var isEnoughtMoney = PlayerData.IsEnoughtMoneyForRemove(levelInfo.price, typeGoods);
             bBuy.SetValue(levelInfo.price, Color.black);
             bBuy.SetMoneyType(levelInfo.isDiamondPrice ? TypeGoods.DIAMOND : TypeGoods.MONEY, true);
         }
