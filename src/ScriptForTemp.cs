@@ -5,7 +5,7 @@ public class ScriptForTemp : MonoBehaviour {
 	public GameObject example;
 
 	[ContextMenu("Just Do It!")]
-	public void m1() {
+	public void ReplaceWithExample() {
 		// Collects every other ScriptForTemp below this one; each is replaced by a copy of example
 		// that keeps its local position, rotation and scale.
 		var items = GetComponentsInChildren<ScriptForTemp>().Where(x => x != this).ToArray();
